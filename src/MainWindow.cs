@@ -1,7 +1,14 @@
 using Aspose.Imaging;
 using Aspose.Imaging.FileFormats.Tiff;
 using Aspose.Imaging.ImageOptions;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
+using PdfSharpCore.Pdf.IO;
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
 
@@ -9,6 +16,19 @@ namespace TiffConverterWizard
 {
 	public partial class MainWindow : Form
 	{
+        private SautinSoft.PdfVision imageConverter = new SautinSoft.PdfVision();
+        private SautinSoft.PdfFocus pdfFocus = new SautinSoft.PdfFocus();
+        // Copied from the temporary folder box and the watermark check box when Convert starts.
+        private string textbox_temp;
+        private bool isCheckBoxSetChecked;
+
+        public MainWindow()
+        {
+            InitializeComponent();
+            comboBoxFormat.SelectedIndex = 0;
+            textBoxTemp.Text = Path.GetTempPath();
+        }
+
         /// <summary>
         /// Converts one input file into the output format chosen by iSavingType and writes the
         /// result into folderPath. Types 0-4 first build a PDF; 1-4 then turn it into .docx, .docm,
@@ -764,6 +784,164 @@ namespace TiffConverterWizard
             
             catch (Exception)
             {
+            }
+            catch
+            {
+            }
+        }
+
+        private void buttonBrowse_Click(object sender, EventArgs e)
+        {
+            TextBox folderBox = sender == buttonBrowseInput ? textBoxInput : textBoxOutput;
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
+            {
+                dialog.SelectedPath = folderBox.Text;
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    folderBox.Text = dialog.SelectedPath;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows the input folder as the root node and its .tif and .tiff files, in name order,
+        /// below it, so that each file node's FullPath is the path ReadFolderStructure takes.
+        /// </summary>
+        private void textBoxInput_TextChanged(object sender, EventArgs e)
+        {
+            treeViewFiles.Nodes.Clear();
+            if (!Directory.Exists(textBoxInput.Text))
+            {
+                return;
+            }
+            TreeNode root = treeViewFiles.Nodes.Add(textBoxInput.Text);
+            string[] files = Directory.GetFiles(textBoxInput.Text);
+            Array.Sort(files, StringComparer.OrdinalIgnoreCase);
+            foreach (string file in files)
+            {
+                string extension = Path.GetExtension(file).ToLowerInvariant();
+                if (extension == ".tif" || extension == ".tiff")
+                {
+                    root.Nodes.Add(Path.GetFileName(file));
+                }
+            }
+            root.Expand();
+        }
+
+        private void buttonConvert_Click(object sender, EventArgs e)
+        {
+            if (treeViewFiles.Nodes.Count == 0 || treeViewFiles.Nodes[0].Nodes.Count == 0)
+            {
+                labelStatus.Text = "Choose an input folder that holds TIFF files.";
+                return;
+            }
+            if (!Directory.Exists(textBoxOutput.Text))
+            {
+                labelStatus.Text = "Choose an existing output folder.";
+                return;
+            }
+            isCheckBoxSetChecked = checkBoxWatermark.Checked;
+            textbox_temp = textBoxTemp.Text;
+            List<string> files = new List<string>();
+            foreach (TreeNode node in treeViewFiles.Nodes[0].Nodes)
+            {
+                files.Add(node.FullPath);
+            }
+            progressBar.Maximum = files.Count;
+            progressBar.Value = 0;
+            buttonConvert.Enabled = false;
+            backgroundWorker.RunWorkerAsync(new object[] { files, comboBoxFormat.SelectedIndex, textBoxOutput.Text });
+        }
+
+        // The files are converted one after another: ReadFolderStructure uses one temp file name.
+        private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            object[] job = (object[])e.Argument;
+            List<string> files = (List<string>)job[0];
+            for (int num = 0; num < files.Count; num++)
+            {
+                ReadFolderStructure(num, (int)job[1], (string)job[2], files[num]);
+            }
+        }
+
+        private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            labelStatus.Text = "Done";
+            buttonConvert.Enabled = true;
+        }
+
+        /// <summary>
+        /// Shows which file (counting from 1) and, unless page is -1, which page is being
+        /// converted. Called from the worker, it hands the update to the UI thread.
+        /// </summary>
+        public void SetProgress(int file, int page)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new Action<int, int>(SetProgress), file, page);
+                return;
+            }
+            labelStatus.Text = "File " + file + " of " + progressBar.Maximum + (page == -1 ? "" : ", page " + page);
+            progressBar.Value = file;
+        }
+
+        /// <summary>
+        /// Draws text over the image in inputFile and writes the result to outputFile as 0 JPEG,
+        /// 1 GIF, 2 BMP, 3 PNG or 4 TIFF. When that fails, outputFile is not written.
+        /// </summary>
+        public void AddWatermark(string inputFile, string text, string outputFile, int format)
+        {
+            ImageFormat[] formats = { ImageFormat.Jpeg, ImageFormat.Gif, ImageFormat.Bmp, ImageFormat.Png, ImageFormat.Tiff };
+            try
+            {
+                MemoryStream marked = new MemoryStream();
+                // Streams, not paths: Image.FromFile and Image.Save(path) would not map the
+                // backslashes under Mono.
+                using (FileStream input = File.OpenRead(inputFile))
+                using (System.Drawing.Image source = System.Drawing.Image.FromStream(input))
+                using (Bitmap copy = new Bitmap(source.Width, source.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+                {
+                    // Drawn on a 32-bit copy, since GIF and 1-bit TIFF pages are indexed.
+                    using (Graphics graphics = Graphics.FromImage(copy))
+                    using (Font font = new Font(FontFamily.GenericSansSerif, Math.Max(8, source.Width / 12), GraphicsUnit.Pixel))
+                    using (SolidBrush brush = new SolidBrush(Color.FromArgb(160, Color.Red)))
+                    using (StringFormat center = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+                    {
+                        graphics.DrawImage(source, 0, 0, source.Width, source.Height);
+                        graphics.DrawString(text, font, brush, new RectangleF(0, 0, source.Width, source.Height), center);
+                    }
+                    copy.Save(marked, formats[format]);
+                }
+                File.WriteAllBytes(outputFile, marked.ToArray());
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Writes to dest a copy of the PDF src with "Watermark" drawn on every page. When that
+        /// fails, dest is not written.
+        /// </summary>
+        public void manipulatePdf(string src, string dest)
+        {
+            try
+            {
+                MemoryStream marked = new MemoryStream();
+                using (FileStream input = File.OpenRead(src))
+                using (PdfDocument document = PdfReader.Open(input, PdfDocumentOpenMode.Modify))
+                {
+                    foreach (PdfPage page in document.Pages)
+                    {
+                        using (XGraphics graphics = XGraphics.FromPdfPage(page, XGraphicsPdfPageOptions.Append))
+                        {
+                            XFont font = new XFont("DejaVu Sans", Math.Max(8, page.Width.Point / 12));
+                            graphics.DrawString("Watermark", font, new XSolidBrush(XColor.FromArgb(160, 255, 0, 0)), new XRect(0, 0, page.Width, page.Height), XStringFormats.Center);
+                        }
+                    }
+                    document.Save(marked);
+                }
+                File.WriteAllBytes(dest, marked.ToArray());
             }
             catch
             {
