@@ -33,8 +33,8 @@ namespace TiffConverterWizard
         /// Converts one input file into the output format chosen by iSavingType and writes the
         /// result into folderPath. Types 0-4 first build a PDF; 1-4 then turn it into .docx, .docm,
         /// .xlsx or .html and delete the intermediate PDF. Types 5-9 write one JPEG, GIF, BMP, PNG
-        /// or PSD per TIFF frame. Any other value does nothing. The outer catch blocks swallow
-        /// every exception, so a failed file is skipped without any report to the caller.
+        /// or PSD per TIFF frame. Any other value does nothing. A failed step throws to the
+        /// caller; outputs written before it stay.
         /// </summary>
         public void ReadFolderStructure (int num, int iSavingType, string folderPath, string strTreePath)
 		{
@@ -70,13 +70,11 @@ namespace TiffConverterWizard
                     // an existing file of that name is replaced by the converter.
                     string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
 
-                    // The return code is not checked. Whether a PDF was produced is judged only by
-                    // File.Exists below.
                     int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
+                    if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
 
                     {
-                        // Watermarking runs only when the file exists and the option is set. If
-                        // the converter wrote nothing, this step and its cleanup are skipped.
+                        // Watermarking runs only when the file exists and the option is set.
                         if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
                         {
                             string out1FileName;
@@ -109,6 +107,7 @@ namespace TiffConverterWizard
                         // Types 1-4 repeat the PDF and watermark steps of type 0, so the document
                         // format is produced from the already watermarked PDF.
                         int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
+                        if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
                         {
 
                             if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
@@ -135,20 +134,27 @@ namespace TiffConverterWizard
                             // above must finish before this call.
                             pdfFocus.OpenPdf(sSavingPath);
 
-                            // An empty or unreadable PDF gives zero pages. In that case no Word
-                            // file is written, but the PDF is still deleted below.
-                            if (pdfFocus.PageCount > 0)
+                            try
                             {
+                                // An empty or unreadable PDF gives zero pages. In that case no Word
+                                // file is written, but the PDF is still deleted below.
+                                if (pdfFocus.PageCount > 0)
+                                {
 
-                                int result1 = pdfFocus.ToWord(sSavingPath1);
+                                    int result1 = pdfFocus.ToWord(sSavingPath1);
+                                    if (result1 != 0) throw new IOException("Word export failed for " + strTreePath);
+                                }
                             }
-                            // Closing before the delete releases the library's hold on the file,
-                            // so File.Delete below does not meet a locked file.
-                            pdfFocus.ClosePdf();
+                            finally
+                            {
+                                // Closing before the delete releases the library's hold on the file,
+                                // so File.Delete below does not meet a locked file.
+                                pdfFocus.ClosePdf();
 
-                            // The PDF is only an intermediate for this type and is removed, so
-                            // only the .docx remains.
-                            File.Delete(sSavingPath);
+                                // The PDF is only an intermediate for this type and is removed, so
+                                // only the .docx remains.
+                                File.Delete(sSavingPath);
+                            }
                         }
 
                     }
@@ -159,6 +165,7 @@ namespace TiffConverterWizard
                     {
 
                         int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
+                        if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
                         {
 
                             if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
@@ -185,14 +192,21 @@ namespace TiffConverterWizard
 
                             pdfFocus.OpenPdf(sSavingPath);
 
-                            if (pdfFocus.PageCount > 0)
+                            try
                             {
+                                if (pdfFocus.PageCount > 0)
+                                {
 
-                                int result1 = pdfFocus.ToWord(sSavingPath1);
+                                    int result1 = pdfFocus.ToWord(sSavingPath1);
+                                    if (result1 != 0) throw new IOException("Word export failed for " + strTreePath);
+                                }
                             }
-                            pdfFocus.ClosePdf();
+                            finally
+                            {
+                                pdfFocus.ClosePdf();
 
-                            File.Delete(sSavingPath);
+                                File.Delete(sSavingPath);
+                            }
                         }
                     }
                 }
@@ -202,6 +216,7 @@ namespace TiffConverterWizard
                     {
 
                         int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
+                        if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
                         {
 
                             if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
@@ -225,16 +240,22 @@ namespace TiffConverterWizard
 
                             pdfFocus.OpenPdf(sSavingPath);
 
-                            if (pdfFocus.PageCount > 0)
+                            try
                             {
+                                if (pdfFocus.PageCount > 0)
+                                {
 
-                                // Excel output from the same PDF. result3 is not checked, just as
-                                // in the other branches.
-                                int result3 = pdfFocus.ToExcel(sSavingPath1);
+                                    // Excel output from the same PDF.
+                                    int result3 = pdfFocus.ToExcel(sSavingPath1);
+                                    if (result3 != 0) throw new IOException("Excel export failed for " + strTreePath);
+                                }
                             }
-                            pdfFocus.ClosePdf();
+                            finally
+                            {
+                                pdfFocus.ClosePdf();
 
-                            File.Delete(sSavingPath);
+                                File.Delete(sSavingPath);
+                            }
 
                         }
                     }
@@ -246,6 +267,7 @@ namespace TiffConverterWizard
                     {
 
                         int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
+                        if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
                         {
 
                             if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
@@ -270,17 +292,24 @@ namespace TiffConverterWizard
 
                             pdfFocus.OpenPdf(sSavingPath);
 
-                            if (pdfFocus.PageCount > 0)
+                            try
                             {
+                                if (pdfFocus.PageCount > 0)
+                                {
 
-                                int result1;
-                                // HTML output. A PDF with no pages writes no HTML file, and the
-                                // PDF is still deleted.
-                                result1 = pdfFocus.ToHtml(sSavingPath1);
+                                    int result1;
+                                    // HTML output. A PDF with no pages writes no HTML file, and the
+                                    // PDF is still deleted.
+                                    result1 = pdfFocus.ToHtml(sSavingPath1);
+                                    if (result1 != 0) throw new IOException("HTML export failed for " + strTreePath);
+                                }
                             }
-                            pdfFocus.ClosePdf();
+                            finally
+                            {
+                                pdfFocus.ClosePdf();
 
-                            File.Delete(sSavingPath);
+                                File.Delete(sSavingPath);
+                            }
                         }
                     }
                 }
@@ -296,7 +325,8 @@ namespace TiffConverterWizard
                     // names and overwrite the first pass.
                     try
                     {
-                        using (TiffImage image = (TiffImage)Aspose.Imaging.Image.Load(strTreePath))
+                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
+                        using (TiffImage image = (TiffImage)loaded)
                         {
                             int frameIndex = 0;
                             foreach (TiffFrame frame in image.Frames)
@@ -343,7 +373,8 @@ namespace TiffConverterWizard
                         // BufferSizeHint is passed to Aspose.Imaging on the retry to cap its
                         // buffer use. An exception from this second attempt reaches the outer
                         // catch, which ends work on the file.
-                        using (TiffImage image = (TiffImage)Aspose.Imaging.Image.Load(strTreePath , new LoadOptions() { BufferSizeHint = 100 }))
+                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath , new LoadOptions() { BufferSizeHint = 100 }))
+                        using (TiffImage image = (TiffImage)loaded)
                         {
                             int frameIndex = 0;
                             foreach (TiffFrame frame in image.Frames)
@@ -383,7 +414,8 @@ namespace TiffConverterWizard
 
                     try
                     {
-                        using (TiffImage image = (TiffImage)Aspose.Imaging.Image.Load(strTreePath))
+                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
+                        using (TiffImage image = (TiffImage)loaded)
                         {
                             int frameIndex = 0;
                             foreach (TiffFrame frame in image.Frames)
@@ -421,7 +453,8 @@ namespace TiffConverterWizard
                     }
                     catch
                     {
-                        using (TiffImage image = (TiffImage)Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
+                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
+                        using (TiffImage image = (TiffImage)loaded)
                         {
                             int frameIndex = 0;
                             foreach (TiffFrame frame in image.Frames)
@@ -464,7 +497,8 @@ namespace TiffConverterWizard
 
                     try
                     {
-                        using (TiffImage image = (TiffImage)Aspose.Imaging.Image.Load(strTreePath))
+                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
+                        using (TiffImage image = (TiffImage)loaded)
                         {
                             int frameIndex = 0;
                             foreach (TiffFrame frame in image.Frames)
@@ -509,7 +543,8 @@ namespace TiffConverterWizard
                     }
                     catch 
                     {
-                        using (TiffImage image = (TiffImage)Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
+                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
+                        using (TiffImage image = (TiffImage)loaded)
                         {
                             int frameIndex = 0;
                             foreach (TiffFrame frame in image.Frames)
@@ -558,7 +593,8 @@ namespace TiffConverterWizard
 
                     try
                     {
-                        using (TiffImage image = (TiffImage)Aspose.Imaging.Image.Load(strTreePath))
+                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
+                        using (TiffImage image = (TiffImage)loaded)
                         {
                             int frameIndex = 0;
                             foreach (TiffFrame frame in image.Frames)
@@ -598,7 +634,8 @@ namespace TiffConverterWizard
                     }
                     catch 
                     {
-                        using (TiffImage image = (TiffImage)Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
+                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
+                        using (TiffImage image = (TiffImage)loaded)
                         {
                             int frameIndex = 0;
                             foreach (TiffFrame frame in image.Frames)
@@ -643,7 +680,8 @@ namespace TiffConverterWizard
 
                     try
                     {
-                        using (TiffImage image = (TiffImage)Aspose.Imaging.Image.Load(strTreePath))
+                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
+                        using (TiffImage image = (TiffImage)loaded)
                         {
                             int frameIndex = 0;
                             foreach (TiffFrame frame in image.Frames)
@@ -651,12 +689,10 @@ namespace TiffConverterWizard
                                 SetProgress(num + 1, frameIndex + 1);
 
                                 // PSD is not written straight from the frame. Each page is first
-                                // saved as a standalone deflate bilevel TIFF, watermarked if the
+                                // saved as a standalone deflate RGB TIFF, watermarked if the
                                 // option is on, then reloaded and saved as PSD.
                                 string tiffFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".tiff";
-                                // TiffDeflateBw makes the temporary page black and white, so any
-                                // colour in the frame is lost before the PSD is made.
-                                TiffOptions saveOptions = new TiffOptions(Aspose.Imaging.FileFormats.Tiff.Enums.TiffExpectedFormat.TiffDeflateBw);
+                                TiffOptions saveOptions = new TiffOptions(Aspose.Imaging.FileFormats.Tiff.Enums.TiffExpectedFormat.TiffDeflateRgb);
 
                                 psdFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".psd";
                                 frame.Save(tiffFileName, saveOptions);
@@ -687,12 +723,11 @@ namespace TiffConverterWizard
                                     }
 
                                     //create a image instance from a . tiff file
-                                    Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(sourceTiffFileName);
-                                    //set PsdOptions
-                                    image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
-
-                                    //close image
-                                    image1.Dispose();
+                                    using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(sourceTiffFileName))
+                                    {
+                                        //set PsdOptions
+                                        image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
+                                    }
                                     // The TIFF is deleted only after image1 is disposed, because
                                     // the loaded image may still hold the file open.
                                     File.Delete(sourceTiffFileName);
@@ -702,12 +737,11 @@ namespace TiffConverterWizard
                                     // This path runs when watermarking is off, or when the TIFF
                                     // was not written. In the second case Load throws and the
                                     // catch retries the whole file.
-                                    Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(tiffFileName);
-                                    //set PsdOptions
-                                    image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
-
-                                    //close image
-                                    image1.Dispose();
+                                    using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(tiffFileName))
+                                    {
+                                        //set PsdOptions
+                                        image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
+                                    }
                                     File.Delete(tiffFileName);
                                 }
 
@@ -719,7 +753,8 @@ namespace TiffConverterWizard
                         // Retry of the PSD path with a buffer hint. Temporary TIFF pages from the
                         // failed pass that were not yet deleted are overwritten here under the
                         // same names.
-                        using (TiffImage image = (TiffImage)Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
+                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
+                        using (TiffImage image = (TiffImage)loaded)
                         {
                             int frameIndex = 0;
                             foreach (TiffFrame frame in image.Frames)
@@ -727,7 +762,7 @@ namespace TiffConverterWizard
                                 SetProgress(num + 1, frameIndex + 1);
 
                                 string tiffFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".tiff";
-                                TiffOptions saveOptions = new TiffOptions(Aspose.Imaging.FileFormats.Tiff.Enums.TiffExpectedFormat.TiffDeflateBw);
+                                TiffOptions saveOptions = new TiffOptions(Aspose.Imaging.FileFormats.Tiff.Enums.TiffExpectedFormat.TiffDeflateRgb);
 
                                 psdFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".psd";
                                 frame.Save(tiffFileName, saveOptions);
@@ -754,24 +789,22 @@ namespace TiffConverterWizard
                                     }
 
                                     //create a image instance from a . tiff file
-                                    Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(sourceTiffFileName);
-                                    //set PsdOptions
-                                    image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
-
-                                    //close image
-                                    image1.Dispose();
+                                    using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(sourceTiffFileName))
+                                    {
+                                        //set PsdOptions
+                                        image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
+                                    }
                                     // Removes the temporary page TIFF so only the PSD output stays
                                     // in folderPath.
                                     File.Delete(sourceTiffFileName);
                                 }
                                 else
                                 {
-                                    Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(tiffFileName);
-                                    //set PsdOptions
-                                    image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
-
-                                    //close image
-                                    image1.Dispose();
+                                    using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(tiffFileName))
+                                    {
+                                        //set PsdOptions
+                                        image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
+                                    }
                                     File.Delete(tiffFileName);
                                 }
 
@@ -784,9 +817,11 @@ namespace TiffConverterWizard
             
             catch (Exception)
             {
+                throw;
             }
             catch
             {
+                throw;
             }
         }
 
@@ -854,19 +889,30 @@ namespace TiffConverterWizard
         }
 
         // The files are converted one after another: ReadFolderStructure uses one temp file name.
+        // A file that fails is named in the result and the next one is still converted.
         private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             object[] job = (object[])e.Argument;
             List<string> files = (List<string>)job[0];
+            List<string> failed = new List<string>();
             for (int num = 0; num < files.Count; num++)
             {
-                ReadFolderStructure(num, (int)job[1], (string)job[2], files[num]);
+                try
+                {
+                    ReadFolderStructure(num, (int)job[1], (string)job[2], files[num]);
+                }
+                catch (Exception)
+                {
+                    failed.Add(Path.GetFileName(files[num]));
+                }
             }
+            e.Result = failed;
         }
 
         private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            labelStatus.Text = "Done";
+            List<string> failed = (List<string>)e.Result;
+            labelStatus.Text = failed.Count == 0 ? "Done" : "Done, could not convert: " + string.Join(", ", failed);
             buttonConvert.Enabled = true;
         }
 
@@ -887,65 +933,53 @@ namespace TiffConverterWizard
 
         /// <summary>
         /// Draws text over the image in inputFile and writes the result to outputFile as 0 JPEG,
-        /// 1 GIF, 2 BMP, 3 PNG or 4 TIFF. When that fails, outputFile is not written.
+        /// 1 GIF, 2 BMP, 3 PNG or 4 TIFF. When that fails, it throws and outputFile is not written.
         /// </summary>
         public void AddWatermark(string inputFile, string text, string outputFile, int format)
         {
             ImageFormat[] formats = { ImageFormat.Jpeg, ImageFormat.Gif, ImageFormat.Bmp, ImageFormat.Png, ImageFormat.Tiff };
-            try
+            MemoryStream marked = new MemoryStream();
+            // Streams, not paths: Image.FromFile and Image.Save(path) would not map the
+            // backslashes under Mono.
+            using (FileStream input = File.OpenRead(inputFile))
+            using (System.Drawing.Image source = System.Drawing.Image.FromStream(input))
+            using (Bitmap copy = new Bitmap(source.Width, source.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
-                MemoryStream marked = new MemoryStream();
-                // Streams, not paths: Image.FromFile and Image.Save(path) would not map the
-                // backslashes under Mono.
-                using (FileStream input = File.OpenRead(inputFile))
-                using (System.Drawing.Image source = System.Drawing.Image.FromStream(input))
-                using (Bitmap copy = new Bitmap(source.Width, source.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+                // Drawn on a 32-bit copy, since GIF pages are indexed.
+                using (Graphics graphics = Graphics.FromImage(copy))
+                using (Font font = new Font(FontFamily.GenericSansSerif, Math.Max(8, source.Width / 12), GraphicsUnit.Pixel))
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(160, Color.Red)))
+                using (StringFormat center = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
                 {
-                    // Drawn on a 32-bit copy, since GIF and 1-bit TIFF pages are indexed.
-                    using (Graphics graphics = Graphics.FromImage(copy))
-                    using (Font font = new Font(FontFamily.GenericSansSerif, Math.Max(8, source.Width / 12), GraphicsUnit.Pixel))
-                    using (SolidBrush brush = new SolidBrush(Color.FromArgb(160, Color.Red)))
-                    using (StringFormat center = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
-                    {
-                        graphics.DrawImage(source, 0, 0, source.Width, source.Height);
-                        graphics.DrawString(text, font, brush, new RectangleF(0, 0, source.Width, source.Height), center);
-                    }
-                    copy.Save(marked, formats[format]);
+                    graphics.DrawImage(source, 0, 0, source.Width, source.Height);
+                    graphics.DrawString(text, font, brush, new RectangleF(0, 0, source.Width, source.Height), center);
                 }
-                File.WriteAllBytes(outputFile, marked.ToArray());
+                copy.Save(marked, formats[format]);
             }
-            catch
-            {
-            }
+            File.WriteAllBytes(outputFile, marked.ToArray());
         }
 
         /// <summary>
         /// Writes to dest a copy of the PDF src with "Watermark" drawn on every page. When that
-        /// fails, dest is not written.
+        /// fails, it throws and dest is not written.
         /// </summary>
         public void manipulatePdf(string src, string dest)
         {
-            try
+            MemoryStream marked = new MemoryStream();
+            using (FileStream input = File.OpenRead(src))
+            using (PdfDocument document = PdfReader.Open(input, PdfDocumentOpenMode.Modify))
             {
-                MemoryStream marked = new MemoryStream();
-                using (FileStream input = File.OpenRead(src))
-                using (PdfDocument document = PdfReader.Open(input, PdfDocumentOpenMode.Modify))
+                foreach (PdfPage page in document.Pages)
                 {
-                    foreach (PdfPage page in document.Pages)
+                    using (XGraphics graphics = XGraphics.FromPdfPage(page, XGraphicsPdfPageOptions.Append))
                     {
-                        using (XGraphics graphics = XGraphics.FromPdfPage(page, XGraphicsPdfPageOptions.Append))
-                        {
-                            XFont font = new XFont("DejaVu Sans", Math.Max(8, page.Width.Point / 12));
-                            graphics.DrawString("Watermark", font, new XSolidBrush(XColor.FromArgb(160, 255, 0, 0)), new XRect(0, 0, page.Width, page.Height), XStringFormats.Center);
-                        }
+                        XFont font = new XFont("DejaVu Sans", Math.Max(8, page.Width.Point / 12));
+                        graphics.DrawString("Watermark", font, new XSolidBrush(XColor.FromArgb(160, 255, 0, 0)), new XRect(0, 0, page.Width, page.Height), XStringFormats.Center);
                     }
-                    document.Save(marked);
                 }
-                File.WriteAllBytes(dest, marked.ToArray());
+                document.Save(marked);
             }
-            catch
-            {
-            }
+            File.WriteAllBytes(dest, marked.ToArray());
         }
 		
 

@@ -103,7 +103,7 @@ namespace Aspose.Imaging.FileFormats.Tiff.Enums
 {
     public enum TiffExpectedFormat
     {
-        TiffDeflateBw
+        TiffDeflateRgb
     }
 }
 

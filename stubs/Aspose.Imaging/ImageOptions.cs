@@ -64,14 +64,14 @@ namespace Aspose.Imaging.ImageOptions
 
     public class TiffOptions : ImageOptionsBase
     {
-        // TiffDeflateBw, the only format the program asks for: 1 bit black and white, deflated.
+        // TiffDeflateRgb, the only format the program asks for: 8 bits a channel RGB, deflated.
         public TiffOptions(TiffExpectedFormat format)
         {
         }
 
         internal override void Write(Image<Rgba32> image, Stream stream)
         {
-            image.SaveAsTiff(stream, new TiffEncoder { BitsPerPixel = TiffBitsPerPixel.Bit1, Compression = TiffCompression.Deflate });
+            image.SaveAsTiff(stream, new TiffEncoder { BitsPerPixel = TiffBitsPerPixel.Bit24, Compression = TiffCompression.Deflate });
         }
     }
 

@@ -52,8 +52,8 @@ namespace SautinSoft
         }
 
         /// <summary>
-        /// Writes a Word document: per page, its text lines and its images as pictures.
-        /// Returns 0 when written.
+        /// Writes a Word document: per page, its text lines and its images as pictures; a path
+        /// ending in .docm gets the macro-enabled document type. Returns 0 when written.
         /// </summary>
         public int ToWord(string path)
         {
@@ -76,6 +76,10 @@ namespace SautinSoft
                         word.CreateParagraph().CreateRun().AddPicture(new MemoryStream(data), IsJpeg(data) ? (int)NPOI.XWPF.UserModel.PictureType.JPEG : (int)NPOI.XWPF.UserModel.PictureType.PNG,
                             "page" + page.Number, Units.PixelToEMU((int)(image.WidthInSamples * scale)), Units.PixelToEMU((int)(image.HeightInSamples * scale)));
                     }
+                }
+                if (Path.GetExtension(path).Equals(".docm", StringComparison.OrdinalIgnoreCase))
+                {
+                    word.Package.ReplaceContentType(XWPFRelation.DOCUMENT.ContentType, XWPFRelation.MACRO_DOCUMENT.ContentType);
                 }
                 using (FileStream stream = File.Create(path))
                 {

@@ -28,17 +28,32 @@ namespace TiffConverterWizard.Tests
             }
         }
 
+        [Fact]
+        public void PdfOfAFileThatIsNoImageThrowsAndWritesNothing()
+        {
+            string input = TestFiles.NewFolder(), output = TestFiles.NewFolder();
+            File.WriteAllText(Path.Combine(input, "bad.tif"), "not an image");
+
+            using (MainWindow window = new MainWindow())
+            {
+                Assert.Throws<IOException>(() => window.ReadFolderStructure(0, 0, output, input + "\\" + "bad.tif"));
+            }
+            Assert.Empty(WindowTests.FileNames(output));
+        }
+
         [Theory]
-        [InlineData(1, "docx")]
-        [InlineData(2, "docm")]
-        public void WordDocumentHoldsEveryPageImage(int iSavingType, string extension)
+        [InlineData(1, "docx", "application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml")]
+        [InlineData(2, "docm", "application/vnd.ms-word.document.macroEnabled.main+xml")]
+        public void WordDocumentHoldsEveryPageImage(int iSavingType, string extension, string contentType)
         {
             string output = TestFiles.ConvertScan(iSavingType);
 
             Assert.Equal(new[] { "scan." + extension }, WindowTests.FileNames(output));
             using (FileStream stream = File.OpenRead(Path.Combine(output, "scan." + extension)))
             {
-                Assert.Equal(2, new XWPFDocument(stream).AllPictures.Count);
+                XWPFDocument word = new XWPFDocument(stream);
+                Assert.Equal(2, word.AllPictures.Count);
+                Assert.Equal(contentType, word.GetPackagePart().ContentType);
             }
         }
 

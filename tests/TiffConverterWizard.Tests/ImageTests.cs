@@ -46,8 +46,8 @@ namespace TiffConverterWizard.Tests
                 Assert.Equal("8BPS", System.Text.Encoding.ASCII.GetString(psd, 0, 4));
                 Assert.Equal(new byte[] { 0, 1, 0, 0, 0, 0, 0, 0, 0, 3, 0, 0, 0, (byte)height, 0, 0, 0, (byte)width, 0, 8, 0, 3 }, psd.Skip(4).Take(22));
                 Assert.Equal(26 + 14 + 3 * width * height, psd.Length);
-                // The page is made black and white on the way: dark grey turns black, light white.
-                Assert.Equal(TestFiles.Pages[page][2] < 128 ? 0 : 255, psd[40]);
+                // The page keeps its grey level on the way.
+                Assert.Equal(TestFiles.Pages[page][2], psd[40]);
             }
         }
     }

@@ -34,7 +34,7 @@ namespace TiffConverterWizard.Tests
             File.WriteAllText(Path.Combine(input, "a.tif"), "not an image");
             TestFiles.MakeTiff(Path.Combine(input, "b.tif"));
 
-            Assert.Equal("Done", TestFiles.ConvertInWindow(input, output, 8, false));
+            Assert.Equal("Done, could not convert: a.tif", TestFiles.ConvertInWindow(input, output, 8, false));
             Assert.Equal(new[] { "b_page_0.png", "b_page_1.png" }, FileNames(output));
         }
 
