@@ -38,56 +38,84 @@ namespace TiffConverterWizard
         /// </summary>
         public void ReadFolderStructure (int num, int iSavingType, string folderPath, string strTreePath)
 		{
+            // A page value of -1 marks file-level progress before any page is known. num is
+            // zero-based, so file 0 is reported as 1.
+            SetProgress(num + 1, -1);
+            string strFileName = string.Empty;
+            int indx;
             try
             {
-                // A page value of -1 marks file-level progress before any page is known. num is
-                // zero-based, so file 0 is reported as 1.
-                SetProgress(num + 1, -1);
-                string strFileName = string.Empty;
-                int indx;
-                try
+                // Takes the file name after the last backslash. A path with no backslash
+                // leaves strFileName empty, so every output name then starts with the
+                // extension or with "_page_".
+                indx = strTreePath.LastIndexOf('\\');
+                if (indx != -1)
                 {
-                    // Takes the file name after the last backslash. A path with no backslash
-                    // leaves strFileName empty, so every output name then starts with the
-                    // extension or with "_page_".
-                    indx = strTreePath.LastIndexOf('\\');
-                    if (indx != -1)
+                    strFileName = strTreePath.Substring(indx+1);
+                }
+                // Strips only the last extension, so "scan.part1.tif" becomes "scan.part1".
+                indx = strFileName.LastIndexOf('.');
+                if (indx != -1)
+                {
+                    strFileName = strFileName.Substring(0, indx);
+                }
+            }
+            catch { }
+
+            if (iSavingType == 0)
+            {
+                // The PDF is written next to the other outputs under the input's base name, so
+                // an existing file of that name is replaced by the converter.
+                string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
+
+                int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
+                if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
+
+                {
+                    // Watermarking runs only when the file exists and the option is set.
+                    if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
                     {
-                        strFileName = strTreePath.Substring(indx+1);
-                    }
-                    // Strips only the last extension, so "scan.part1.tif" becomes "scan.part1".
-                    indx = strFileName.LastIndexOf('.');
-                    if (indx != -1)
-                    {
-                        strFileName = strFileName.Substring(0, indx);
+                        string out1FileName;
+
+                        // Every watermark pass uses the same fixed temp name, so this method
+                        // must not run for two files at once against the same temp folder.
+                        out1FileName = this.textbox_temp + "\\" + "_OUT1.pdf";
+                        // if we already have output file then we delete it;
+                        if (File.Exists(out1FileName)) File.Delete(out1FileName);
+
+                        // The watermarked copy goes to the temp file first. The original is
+                        // replaced only if that copy was actually written, so a failed
+                        // watermark leaves the unmarked PDF in place.
+                        manipulatePdf(sSavingPath, out1FileName);
+
+                        if (File.Exists(out1FileName))
+                        {
+                            File.Delete(sSavingPath);
+                            // --> copy from temp
+                            File.Copy(out1FileName, sSavingPath, true);
+                        }
                     }
                 }
-                catch { }
-
-                if (iSavingType == 0)
+            }
+            else if (iSavingType == 1)
+            {
+                string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
                 {
-                    // The PDF is written next to the other outputs under the input's base name, so
-                    // an existing file of that name is replaced by the converter.
-                    string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
 
+                    // Types 1-4 repeat the PDF and watermark steps of type 0, so the document
+                    // format is produced from the already watermarked PDF.
                     int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
                     if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
-
                     {
-                        // Watermarking runs only when the file exists and the option is set.
+
                         if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
                         {
                             string out1FileName;
 
-                            // Every watermark pass uses the same fixed temp name, so this method
-                            // must not run for two files at once against the same temp folder.
                             out1FileName = this.textbox_temp + "\\" + "_OUT1.pdf";
                             // if we already have output file then we delete it;
                             if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
-                            // The watermarked copy goes to the temp file first. The original is
-                            // replaced only if that copy was actually written, so a failed
-                            // watermark leaves the unmarked PDF in place.
                             manipulatePdf(sSavingPath, out1FileName);
 
                             if (File.Exists(out1FileName))
@@ -97,731 +125,691 @@ namespace TiffConverterWizard
                                 File.Copy(out1FileName, sSavingPath, true);
                             }
                         }
-                    }
-                }
-                else if (iSavingType == 1)
-                {
-                    string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
-                    {
 
-                        // Types 1-4 repeat the PDF and watermark steps of type 0, so the document
-                        // format is produced from the already watermarked PDF.
-                        int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
-                        if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
+                        String sSavingPath1 = folderPath + "\\" + strFileName + ".docx";
+
+                        // PDF Focus reads the PDF from disk here, so the watermark copy-back
+                        // above must finish before this call.
+                        pdfFocus.OpenPdf(sSavingPath);
+
+                        try
                         {
-
-                            if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
+                            // An empty or unreadable PDF gives zero pages. In that case no Word
+                            // file is written, but the PDF is still deleted below.
+                            if (pdfFocus.PageCount > 0)
                             {
-                                string out1FileName;
 
-                                out1FileName = this.textbox_temp + "\\" + "_OUT1.pdf";
-                                // if we already have output file then we delete it;
-                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
-
-                                manipulatePdf(sSavingPath, out1FileName);
-
-                                if (File.Exists(out1FileName))
-                                {
-                                    File.Delete(sSavingPath);
-                                    // --> copy from temp
-                                    File.Copy(out1FileName, sSavingPath, true);
-                                }
-                            }
-
-                            String sSavingPath1 = folderPath + "\\" + strFileName + ".docx";
-
-                            // PDF Focus reads the PDF from disk here, so the watermark copy-back
-                            // above must finish before this call.
-                            pdfFocus.OpenPdf(sSavingPath);
-
-                            try
-                            {
-                                // An empty or unreadable PDF gives zero pages. In that case no Word
-                                // file is written, but the PDF is still deleted below.
-                                if (pdfFocus.PageCount > 0)
-                                {
-
-                                    int result1 = pdfFocus.ToWord(sSavingPath1);
-                                    if (result1 != 0) throw new IOException("Word export failed for " + strTreePath);
-                                }
-                            }
-                            finally
-                            {
-                                // Closing before the delete releases the library's hold on the file,
-                                // so File.Delete below does not meet a locked file.
-                                pdfFocus.ClosePdf();
-
-                                // The PDF is only an intermediate for this type and is removed, so
-                                // only the .docx remains.
-                                File.Delete(sSavingPath);
+                                int result1 = pdfFocus.ToWord(sSavingPath1);
+                                if (result1 != 0) throw new IOException("Word export failed for " + strTreePath);
                             }
                         }
-
-                    }
-                }
-                else if (iSavingType == 2)
-                {
-                    string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
-                    {
-
-                        int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
-                        if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
+                        finally
                         {
+                            // Closing before the delete releases the library's hold on the file,
+                            // so File.Delete below does not meet a locked file.
+                            pdfFocus.ClosePdf();
 
-                            if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
-                            {
-                                string out1FileName;
-
-                                out1FileName = this.textbox_temp + "\\" + "_OUT1.pdf";
-                                // if we already have output file then we delete it;
-                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
-
-                                manipulatePdf(sSavingPath, out1FileName);
-
-                                if (File.Exists(out1FileName))
-                                {
-                                    File.Delete(sSavingPath);
-                                    // --> copy from temp
-                                    File.Copy(out1FileName, sSavingPath, true);
-                                }
-                            }
-
-                            // Same route as type 1, but the output name ends in .docm. The content
-                            // still comes from ToWord.
-                            String sSavingPath1 = folderPath + "\\" + strFileName + ".docm";
-
-                            pdfFocus.OpenPdf(sSavingPath);
-
-                            try
-                            {
-                                if (pdfFocus.PageCount > 0)
-                                {
-
-                                    int result1 = pdfFocus.ToWord(sSavingPath1);
-                                    if (result1 != 0) throw new IOException("Word export failed for " + strTreePath);
-                                }
-                            }
-                            finally
-                            {
-                                pdfFocus.ClosePdf();
-
-                                File.Delete(sSavingPath);
-                            }
-                        }
-                    }
-                }
-                else if (iSavingType == 3)
-                {
-                    string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
-                    {
-
-                        int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
-                        if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
-                        {
-
-                            if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
-                            {
-                                string out1FileName;
-
-                                out1FileName = this.textbox_temp + "\\" + "_OUT1.pdf";
-                                // if we already have output file then we delete it;
-                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
-
-                                manipulatePdf(sSavingPath, out1FileName);
-
-                                if (File.Exists(out1FileName))
-                                {
-                                    File.Delete(sSavingPath);
-                                    // --> copy from temp
-                                    File.Copy(out1FileName, sSavingPath, true);
-                                }
-                            }
-                            String sSavingPath1 = folderPath + "\\" + strFileName + ".xlsx";
-
-                            pdfFocus.OpenPdf(sSavingPath);
-
-                            try
-                            {
-                                if (pdfFocus.PageCount > 0)
-                                {
-
-                                    // Excel output from the same PDF.
-                                    int result3 = pdfFocus.ToExcel(sSavingPath1);
-                                    if (result3 != 0) throw new IOException("Excel export failed for " + strTreePath);
-                                }
-                            }
-                            finally
-                            {
-                                pdfFocus.ClosePdf();
-
-                                File.Delete(sSavingPath);
-                            }
-
-                        }
-                    }
-                }
-
-                else if (iSavingType == 4)
-                {
-                    string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
-                    {
-
-                        int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
-                        if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
-                        {
-
-                            if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
-                            {
-                                string out1FileName;
-
-                                out1FileName = this.textbox_temp + "\\" + "_OUT1.pdf";
-                                // if we already have output file then we delete it;
-                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
-
-                                manipulatePdf(sSavingPath, out1FileName);
-
-                                if (File.Exists(out1FileName))
-                                {
-                                    File.Delete(sSavingPath);
-                                    // --> copy from temp
-                                    File.Copy(out1FileName, sSavingPath, true);
-                                }
-                            }
-
-                            String sSavingPath1 = folderPath + "\\" + strFileName + ".html";
-
-                            pdfFocus.OpenPdf(sSavingPath);
-
-                            try
-                            {
-                                if (pdfFocus.PageCount > 0)
-                                {
-
-                                    int result1;
-                                    // HTML output. A PDF with no pages writes no HTML file, and the
-                                    // PDF is still deleted.
-                                    result1 = pdfFocus.ToHtml(sSavingPath1);
-                                    if (result1 != 0) throw new IOException("HTML export failed for " + strTreePath);
-                                }
-                            }
-                            finally
-                            {
-                                pdfFocus.ClosePdf();
-
-                                File.Delete(sSavingPath);
-                            }
-                        }
-                    }
-                }
-                else if (iSavingType == 5)
-                {
-                    // This single-file name is only a starting value. Every frame overwrites it
-                    // with a "_page_N" name before saving.
-                    string jpgFileName = folderPath + "\\" + strFileName + ".jpg";
-
-
-                    // If loading or any frame fails, the whole file is retried in the catch with a
-                    // small buffer hint. Frames already written are saved again under the same
-                    // names and overwrite the first pass.
-                    try
-                    {
-                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
-                        using (TiffImage image = (TiffImage)loaded)
-                        {
-                            int frameIndex = 0;
-                            foreach (TiffFrame frame in image.Frames)
-                            {
-                                // Page numbers given to SetProgress start at 1, while the file
-                                // names below start at 0. Keep the two in step if either changes.
-                                SetProgress(num + 1, frameIndex + 1);
-
-                                // For input "scan.tif" the first page is saved as
-                                // "scan_page_0.jpg", the second as "scan_page_1.jpg", and so on.
-                                jpgFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".jpg";
-                                //output single tif file as jpeg file
-                                frame.Save(jpgFileName, new JpegOptions());
-                                // Incremented before the watermark step, so a failure in
-                                // watermarking cannot leave the index behind. The name for this
-                                // frame was already built.
-                                frameIndex++;
-
-                                if (File.Exists(jpgFileName) && this.isCheckBoxSetChecked == true)
-                                {
-                                    string out1FileName;
-
-                                    out1FileName = this.textbox_temp + "\\" + "_OUT1.jpg";
-                                    // if we already have output file then we delete it;
-                                    if (File.Exists(out1FileName)) File.Delete(out1FileName);
-
-                                    // The last argument tells AddWatermark the image format: 0
-                                    // JPEG, 1 GIF, 2 BMP, 3 PNG, 4 TIFF. It must match the
-                                    // extension of the temp file.
-                                    AddWatermark(jpgFileName, "Watermark", out1FileName, 0);
-
-                                    if (File.Exists(out1FileName))
-                                    {
-                                        File.Delete(jpgFileName);
-                                        // --> copy from temp
-                                        File.Copy(out1FileName, jpgFileName, true);
-                                    }
-                                }
-                            }
-                        }
-                    }
-                    catch
-                    {
-                        // BufferSizeHint is passed to Aspose.Imaging on the retry to cap its
-                        // buffer use. An exception from this second attempt reaches the outer
-                        // catch, which ends work on the file.
-                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath , new LoadOptions() { BufferSizeHint = 100 }))
-                        using (TiffImage image = (TiffImage)loaded)
-                        {
-                            int frameIndex = 0;
-                            foreach (TiffFrame frame in image.Frames)
-                            {
-                                SetProgress(num + 1, frameIndex + 1);
-
-                                jpgFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".jpg";
-                                //output single tif file as jpeg file
-                                frame.Save(jpgFileName, new JpegOptions());
-                                frameIndex++;
-
-                                if (File.Exists(jpgFileName) && this.isCheckBoxSetChecked == true)
-                                {
-                                    string out1FileName;
-
-                                    out1FileName = this.textbox_temp + "\\" + "_OUT1.jpg";
-                                    // if we already have output file then we delete it;
-                                    if (File.Exists(out1FileName)) File.Delete(out1FileName);
-
-                                    AddWatermark(jpgFileName, "Watermark", out1FileName, 0);
-
-                                    if (File.Exists(out1FileName))
-                                    {
-                                        File.Delete(jpgFileName);
-                                        // --> copy from temp
-                                        File.Copy(out1FileName, jpgFileName, true);
-                                    }
-                                }
-                            }
+                            // The PDF is only an intermediate for this type and is removed, so
+                            // only the .docx remains.
+                            File.Delete(sSavingPath);
                         }
                     }
 
-                }
-                else if (iSavingType == 6)
-                {
-                    string gifFileName = folderPath + "\\" + strFileName + ".gif";
-
-                    try
-                    {
-                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
-                        using (TiffImage image = (TiffImage)loaded)
-                        {
-                            int frameIndex = 0;
-                            foreach (TiffFrame frame in image.Frames)
-                            {
-                                SetProgress(num + 1, frameIndex + 1);
-
-                                gifFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".gif";
-
-                                // saveOptions is built but not used. Save receives a fresh
-                                // GifOptions.
-                                GifOptions saveOptions = new GifOptions();
-                                //output single tif file as gif file
-                                frame.Save(gifFileName, new GifOptions());
-                                frameIndex++;
-
-                                if (File.Exists(gifFileName) && this.isCheckBoxSetChecked == true)
-                                {
-                                    string out1FileName;
-
-                                    out1FileName = this.textbox_temp + "\\" + "_OUT1.gif";
-                                    // if we already have output file then we delete it;
-                                    if (File.Exists(out1FileName)) File.Delete(out1FileName);
-
-                                    AddWatermark(gifFileName, "Watermark", out1FileName, 1);
-
-                                    if (File.Exists(out1FileName))
-                                    {
-                                        File.Delete(gifFileName);
-                                        // --> copy from temp
-                                        File.Copy(out1FileName, gifFileName, true);
-                                    }
-                                }
-                            }
-                        }
-                    }
-                    catch
-                    {
-                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
-                        using (TiffImage image = (TiffImage)loaded)
-                        {
-                            int frameIndex = 0;
-                            foreach (TiffFrame frame in image.Frames)
-                            {
-                                SetProgress(num + 1, frameIndex + 1);
-
-                                gifFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".gif";
-
-                                GifOptions saveOptions = new GifOptions();
-                                //output single tif file as gif file
-                                frame.Save(gifFileName, new GifOptions());
-                                frameIndex++;
-
-                                if (File.Exists(gifFileName) && this.isCheckBoxSetChecked == true)
-                                {
-                                    string out1FileName;
-
-                                    out1FileName = this.textbox_temp + "\\" + "_OUT1.gif";
-                                    // if we already have output file then we delete it;
-                                    if (File.Exists(out1FileName)) File.Delete(out1FileName);
-
-                                    AddWatermark(gifFileName, "Watermark", out1FileName, 1);
-
-                                    if (File.Exists(out1FileName))
-                                    {
-                                        File.Delete(gifFileName);
-                                        // --> copy from temp
-                                        File.Copy(out1FileName, gifFileName, true);
-                                    }
-                                }
-                            }
-                        }
-
-                    }
-                }
-
-                else if (iSavingType == 7)
-                {
-                    string bmpFileName = folderPath + "\\" + strFileName + ".bmp";
-
-                    try
-                    {
-                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
-                        using (TiffImage image = (TiffImage)loaded)
-                        {
-                            int frameIndex = 0;
-                            foreach (TiffFrame frame in image.Frames)
-                            {
-                                SetProgress(num + 1, frameIndex + 1);
-
-                                bmpFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".bmp";
-
-
-                                // Every BMP page is saved at 24 bits per pixel, whatever the depth
-                                // of the source frame.
-                                Aspose.Imaging.ImageOptions.BmpOptions saveOptions = new BmpOptions
-                                {
-                                    BitsPerPixel = 24
-                                };
-
-                                //output single tif file as bmp file
-                                frame.Save(bmpFileName, saveOptions);
-
-                                frameIndex++;
-
-
-                                if (File.Exists(bmpFileName) && this.isCheckBoxSetChecked == true)
-                                {
-                                    string out1FileName;
-
-                                    out1FileName = this.textbox_temp + "\\" + "_OUT1.bmp";
-                                    // if we already have output file then we delete it;
-                                    if (File.Exists(out1FileName)) File.Delete(out1FileName);
-
-                                    AddWatermark(bmpFileName, "Watermark", out1FileName, 2);
-
-                                    if (File.Exists(out1FileName))
-                                    {
-                                        File.Delete(bmpFileName);
-                                        // --> copy from temp
-                                        File.Copy(out1FileName, bmpFileName, true);
-                                    }
-                                }
-                            }
-                        }
-                    }
-                    catch 
-                    {
-                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
-                        using (TiffImage image = (TiffImage)loaded)
-                        {
-                            int frameIndex = 0;
-                            foreach (TiffFrame frame in image.Frames)
-                            {
-                                SetProgress(num + 1, frameIndex + 1);
-
-                                bmpFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".bmp";
-
-
-                                Aspose.Imaging.ImageOptions.BmpOptions saveOptions = new BmpOptions
-                                {
-                                    BitsPerPixel = 24
-                                };
-
-                                //output single tif file as bmp file
-                                frame.Save(bmpFileName, saveOptions);
-
-                                frameIndex++;
-
-
-                                if (File.Exists(bmpFileName) && this.isCheckBoxSetChecked == true)
-                                {
-                                    string out1FileName;
-
-                                    out1FileName = this.textbox_temp + "\\" + "_OUT1.bmp";
-                                    // if we already have output file then we delete it;
-                                    if (File.Exists(out1FileName)) File.Delete(out1FileName);
-
-                                    AddWatermark(bmpFileName, "Watermark", out1FileName, 2);
-
-                                    if (File.Exists(out1FileName))
-                                    {
-                                        File.Delete(bmpFileName);
-                                        // --> copy from temp
-                                        File.Copy(out1FileName, bmpFileName, true);
-                                    }
-                                }
-                            }
-                        }
-                    }
-                }
-
-                else if (iSavingType == 8)
-                {
-                    string pngFileName = folderPath + "\\" + strFileName + ".png";
-
-                    try
-                    {
-                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
-                        using (TiffImage image = (TiffImage)loaded)
-                        {
-                            int frameIndex = 0;
-                            foreach (TiffFrame frame in image.Frames)
-                            {
-                                SetProgress(num + 1, frameIndex + 1);
-
-                                pngFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".png";
-                                // Truecolor PNG is requested for every page, so bilevel or palette
-                                // frames are saved as RGB.
-                                Aspose.Imaging.ImageOptions.PngOptions saveOptions = new PngOptions()
-                                {
-                                    ColorType = Aspose.Imaging.FileFormats.Png.PngColorType.Truecolor,
-                                };
-                                //output single tif file as png file
-                                frame.Save(pngFileName, saveOptions);
-                                frameIndex++;
-
-                                if (File.Exists(pngFileName) && this.isCheckBoxSetChecked == true)
-                                {
-                                    string out1FileName;
-
-                                    out1FileName = this.textbox_temp + "\\" + "_OUT1.png";
-                                    // if we already have output file then we delete it;
-                                    if (File.Exists(out1FileName)) File.Delete(out1FileName);
-
-                                    AddWatermark(pngFileName, "Watermark", out1FileName, 3);
-
-                                    if (File.Exists(out1FileName))
-                                    {
-                                        File.Delete(pngFileName);
-                                        // --> copy from temp
-                                        File.Copy(out1FileName, pngFileName, true);
-                                    }
-                                }
-                            }
-                        }
-                    }
-                    catch 
-                    {
-                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
-                        using (TiffImage image = (TiffImage)loaded)
-                        {
-                            int frameIndex = 0;
-                            foreach (TiffFrame frame in image.Frames)
-                            {
-                                SetProgress(num + 1, frameIndex + 1);
-
-                                pngFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".png";
-                                Aspose.Imaging.ImageOptions.PngOptions saveOptions = new PngOptions()
-                                {
-                                    ColorType = Aspose.Imaging.FileFormats.Png.PngColorType.Truecolor,
-                                };
-                                //output single tif file as png file
-                                frame.Save(pngFileName, saveOptions);
-                                frameIndex++;
-
-                                if (File.Exists(pngFileName) && this.isCheckBoxSetChecked == true)
-                                {
-                                    string out1FileName;
-
-                                    out1FileName = this.textbox_temp + "\\" + "_OUT1.png";
-                                    // if we already have output file then we delete it;
-                                    if (File.Exists(out1FileName)) File.Delete(out1FileName);
-
-                                    AddWatermark(pngFileName, "Watermark", out1FileName, 3);
-
-                                    if (File.Exists(out1FileName))
-                                    {
-                                        File.Delete(pngFileName);
-                                        // --> copy from temp
-                                        File.Copy(out1FileName, pngFileName, true);
-                                    }
-                                }
-                            }
-                        }
-
-                    }
-                }
-
-                else if (iSavingType == 9)
-                {
-                    string psdFileName = folderPath + "\\" + strFileName + ".psd";
-
-                    try
-                    {
-                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
-                        using (TiffImage image = (TiffImage)loaded)
-                        {
-                            int frameIndex = 0;
-                            foreach (TiffFrame frame in image.Frames)
-                            {
-                                SetProgress(num + 1, frameIndex + 1);
-
-                                // PSD is not written straight from the frame. Each page is first
-                                // saved as a standalone deflate RGB TIFF, watermarked if the
-                                // option is on, then reloaded and saved as PSD.
-                                string tiffFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".tiff";
-                                TiffOptions saveOptions = new TiffOptions(Aspose.Imaging.FileFormats.Tiff.Enums.TiffExpectedFormat.TiffDeflateRgb);
-
-                                psdFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".psd";
-                                frame.Save(tiffFileName, saveOptions);
-
-                                frameIndex++;
-
-                                String sourceTiffFileName = tiffFileName;
-
-                                // Both branches convert the temporary TIFF to PSD and then delete
-                                // it. They differ only in whether the watermark is applied first.
-                                if (File.Exists(sourceTiffFileName) && this.isCheckBoxSetChecked == true)
-                                {
-                                    string out1FileName;
-
-                                    out1FileName = this.textbox_temp + "\\" + "_OUT1.tiff";
-                                    // if we already have output file then we delete it;
-                                    if (File.Exists(out1FileName)) File.Delete(out1FileName);
-
-                                    // Format code 4 watermarks the temporary TIFF, so the PSD made
-                                    // from it carries the mark.
-                                    AddWatermark(sourceTiffFileName, "Watermark", out1FileName, 4);
-
-                                    if (File.Exists(out1FileName))
-                                    {
-                                        File.Delete(sourceTiffFileName);
-                                        // --> copy from temp
-                                        File.Copy(out1FileName, sourceTiffFileName, true);
-                                    }
-
-                                    //create a image instance from a . tiff file
-                                    using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(sourceTiffFileName))
-                                    {
-                                        //set PsdOptions
-                                        image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
-                                    }
-                                    // The TIFF is deleted only after image1 is disposed, because
-                                    // the loaded image may still hold the file open.
-                                    File.Delete(sourceTiffFileName);
-                                }
-                                else
-                                {
-                                    // This path runs when watermarking is off, or when the TIFF
-                                    // was not written. In the second case Load throws and the
-                                    // catch retries the whole file.
-                                    using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(tiffFileName))
-                                    {
-                                        //set PsdOptions
-                                        image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
-                                    }
-                                    File.Delete(tiffFileName);
-                                }
-
-                            }
-                        }
-                    }
-                    catch 
-                    {
-                        // Retry of the PSD path with a buffer hint. Temporary TIFF pages from the
-                        // failed pass that were not yet deleted are overwritten here under the
-                        // same names.
-                        using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
-                        using (TiffImage image = (TiffImage)loaded)
-                        {
-                            int frameIndex = 0;
-                            foreach (TiffFrame frame in image.Frames)
-                            {
-                                SetProgress(num + 1, frameIndex + 1);
-
-                                string tiffFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".tiff";
-                                TiffOptions saveOptions = new TiffOptions(Aspose.Imaging.FileFormats.Tiff.Enums.TiffExpectedFormat.TiffDeflateRgb);
-
-                                psdFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".psd";
-                                frame.Save(tiffFileName, saveOptions);
-
-                                frameIndex++;
-
-                                String sourceTiffFileName = tiffFileName;
-
-                                if (File.Exists(sourceTiffFileName) && this.isCheckBoxSetChecked == true)
-                                {
-                                    string out1FileName;
-
-                                    out1FileName = this.textbox_temp + "\\" + "_OUT1.tiff";
-                                    // if we already have output file then we delete it;
-                                    if (File.Exists(out1FileName)) File.Delete(out1FileName);
-
-                                    AddWatermark(sourceTiffFileName, "Watermark", out1FileName, 4);
-
-                                    if (File.Exists(out1FileName))
-                                    {
-                                        File.Delete(sourceTiffFileName);
-                                        // --> copy from temp
-                                        File.Copy(out1FileName, sourceTiffFileName, true);
-                                    }
-
-                                    //create a image instance from a . tiff file
-                                    using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(sourceTiffFileName))
-                                    {
-                                        //set PsdOptions
-                                        image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
-                                    }
-                                    // Removes the temporary page TIFF so only the PSD output stays
-                                    // in folderPath.
-                                    File.Delete(sourceTiffFileName);
-                                }
-                                else
-                                {
-                                    using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(tiffFileName))
-                                    {
-                                        //set PsdOptions
-                                        image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
-                                    }
-                                    File.Delete(tiffFileName);
-                                }
-
-                            }
-                        }
-                    }
-                  
                 }
             }
-            
-            catch (Exception)
+            else if (iSavingType == 2)
             {
-                throw;
+                string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
+                {
+
+                    int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
+                    if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
+                    {
+
+                        if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
+                        {
+                            string out1FileName;
+
+                            out1FileName = this.textbox_temp + "\\" + "_OUT1.pdf";
+                            // if we already have output file then we delete it;
+                            if (File.Exists(out1FileName)) File.Delete(out1FileName);
+
+                            manipulatePdf(sSavingPath, out1FileName);
+
+                            if (File.Exists(out1FileName))
+                            {
+                                File.Delete(sSavingPath);
+                                // --> copy from temp
+                                File.Copy(out1FileName, sSavingPath, true);
+                            }
+                        }
+
+                        // Same route as type 1, but the output name ends in .docm. The content
+                        // still comes from ToWord.
+                        String sSavingPath1 = folderPath + "\\" + strFileName + ".docm";
+
+                        pdfFocus.OpenPdf(sSavingPath);
+
+                        try
+                        {
+                            if (pdfFocus.PageCount > 0)
+                            {
+
+                                int result1 = pdfFocus.ToWord(sSavingPath1);
+                                if (result1 != 0) throw new IOException("Word export failed for " + strTreePath);
+                            }
+                        }
+                        finally
+                        {
+                            pdfFocus.ClosePdf();
+
+                            File.Delete(sSavingPath);
+                        }
+                    }
+                }
             }
-            catch
+            else if (iSavingType == 3)
             {
-                throw;
+                string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
+                {
+
+                    int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
+                    if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
+                    {
+
+                        if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
+                        {
+                            string out1FileName;
+
+                            out1FileName = this.textbox_temp + "\\" + "_OUT1.pdf";
+                            // if we already have output file then we delete it;
+                            if (File.Exists(out1FileName)) File.Delete(out1FileName);
+
+                            manipulatePdf(sSavingPath, out1FileName);
+
+                            if (File.Exists(out1FileName))
+                            {
+                                File.Delete(sSavingPath);
+                                // --> copy from temp
+                                File.Copy(out1FileName, sSavingPath, true);
+                            }
+                        }
+                        String sSavingPath1 = folderPath + "\\" + strFileName + ".xlsx";
+
+                        pdfFocus.OpenPdf(sSavingPath);
+
+                        try
+                        {
+                            if (pdfFocus.PageCount > 0)
+                            {
+
+                                // Excel output from the same PDF.
+                                int result3 = pdfFocus.ToExcel(sSavingPath1);
+                                if (result3 != 0) throw new IOException("Excel export failed for " + strTreePath);
+                            }
+                        }
+                        finally
+                        {
+                            pdfFocus.ClosePdf();
+
+                            File.Delete(sSavingPath);
+                        }
+
+                    }
+                }
+            }
+
+            else if (iSavingType == 4)
+            {
+                string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
+                {
+
+                    int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
+                    if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
+                    {
+
+                        if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
+                        {
+                            string out1FileName;
+
+                            out1FileName = this.textbox_temp + "\\" + "_OUT1.pdf";
+                            // if we already have output file then we delete it;
+                            if (File.Exists(out1FileName)) File.Delete(out1FileName);
+
+                            manipulatePdf(sSavingPath, out1FileName);
+
+                            if (File.Exists(out1FileName))
+                            {
+                                File.Delete(sSavingPath);
+                                // --> copy from temp
+                                File.Copy(out1FileName, sSavingPath, true);
+                            }
+                        }
+
+                        String sSavingPath1 = folderPath + "\\" + strFileName + ".html";
+
+                        pdfFocus.OpenPdf(sSavingPath);
+
+                        try
+                        {
+                            if (pdfFocus.PageCount > 0)
+                            {
+
+                                int result1;
+                                // HTML output. A PDF with no pages writes no HTML file, and the
+                                // PDF is still deleted.
+                                result1 = pdfFocus.ToHtml(sSavingPath1);
+                                if (result1 != 0) throw new IOException("HTML export failed for " + strTreePath);
+                            }
+                        }
+                        finally
+                        {
+                            pdfFocus.ClosePdf();
+
+                            File.Delete(sSavingPath);
+                        }
+                    }
+                }
+            }
+            else if (iSavingType == 5)
+            {
+                // This single-file name is only a starting value. Every frame overwrites it
+                // with a "_page_N" name before saving.
+                string jpgFileName = folderPath + "\\" + strFileName + ".jpg";
+
+
+                // If loading or any frame fails, the whole file is retried in the catch with a
+                // small buffer hint. Frames already written are saved again under the same
+                // names and overwrite the first pass.
+                try
+                {
+                    using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
+                    using (TiffImage image = (TiffImage)loaded)
+                    {
+                        int frameIndex = 0;
+                        foreach (TiffFrame frame in image.Frames)
+                        {
+                            // Page numbers given to SetProgress start at 1, while the file
+                            // names below start at 0. Keep the two in step if either changes.
+                            SetProgress(num + 1, frameIndex + 1);
+
+                            // For input "scan.tif" the first page is saved as
+                            // "scan_page_0.jpg", the second as "scan_page_1.jpg", and so on.
+                            jpgFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".jpg";
+                            //output single tif file as jpeg file
+                            frame.Save(jpgFileName, new JpegOptions());
+                            // Incremented before the watermark step, so a failure in
+                            // watermarking cannot leave the index behind. The name for this
+                            // frame was already built.
+                            frameIndex++;
+
+                            if (File.Exists(jpgFileName) && this.isCheckBoxSetChecked == true)
+                            {
+                                string out1FileName;
+
+                                out1FileName = this.textbox_temp + "\\" + "_OUT1.jpg";
+                                // if we already have output file then we delete it;
+                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+
+                                // The last argument tells AddWatermark the image format: 0
+                                // JPEG, 1 GIF, 2 BMP, 3 PNG, 4 TIFF. It must match the
+                                // extension of the temp file.
+                                AddWatermark(jpgFileName, "Watermark", out1FileName, 0);
+
+                                if (File.Exists(out1FileName))
+                                {
+                                    File.Delete(jpgFileName);
+                                    // --> copy from temp
+                                    File.Copy(out1FileName, jpgFileName, true);
+                                }
+                            }
+                        }
+                    }
+                }
+                catch
+                {
+                    // BufferSizeHint is passed to Aspose.Imaging on the retry to cap its
+                    // buffer use. An exception from this second attempt reaches the outer
+                    // catch, which ends work on the file.
+                    using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath , new LoadOptions() { BufferSizeHint = 100 }))
+                    using (TiffImage image = (TiffImage)loaded)
+                    {
+                        int frameIndex = 0;
+                        foreach (TiffFrame frame in image.Frames)
+                        {
+                            SetProgress(num + 1, frameIndex + 1);
+
+                            jpgFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".jpg";
+                            //output single tif file as jpeg file
+                            frame.Save(jpgFileName, new JpegOptions());
+                            frameIndex++;
+
+                            if (File.Exists(jpgFileName) && this.isCheckBoxSetChecked == true)
+                            {
+                                string out1FileName;
+
+                                out1FileName = this.textbox_temp + "\\" + "_OUT1.jpg";
+                                // if we already have output file then we delete it;
+                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+
+                                AddWatermark(jpgFileName, "Watermark", out1FileName, 0);
+
+                                if (File.Exists(out1FileName))
+                                {
+                                    File.Delete(jpgFileName);
+                                    // --> copy from temp
+                                    File.Copy(out1FileName, jpgFileName, true);
+                                }
+                            }
+                        }
+                    }
+                }
+
+            }
+            else if (iSavingType == 6)
+            {
+                string gifFileName = folderPath + "\\" + strFileName + ".gif";
+
+                try
+                {
+                    using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
+                    using (TiffImage image = (TiffImage)loaded)
+                    {
+                        int frameIndex = 0;
+                        foreach (TiffFrame frame in image.Frames)
+                        {
+                            SetProgress(num + 1, frameIndex + 1);
+
+                            gifFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".gif";
+
+                            // saveOptions is built but not used. Save receives a fresh
+                            // GifOptions.
+                            GifOptions saveOptions = new GifOptions();
+                            //output single tif file as gif file
+                            frame.Save(gifFileName, new GifOptions());
+                            frameIndex++;
+
+                            if (File.Exists(gifFileName) && this.isCheckBoxSetChecked == true)
+                            {
+                                string out1FileName;
+
+                                out1FileName = this.textbox_temp + "\\" + "_OUT1.gif";
+                                // if we already have output file then we delete it;
+                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+
+                                AddWatermark(gifFileName, "Watermark", out1FileName, 1);
+
+                                if (File.Exists(out1FileName))
+                                {
+                                    File.Delete(gifFileName);
+                                    // --> copy from temp
+                                    File.Copy(out1FileName, gifFileName, true);
+                                }
+                            }
+                        }
+                    }
+                }
+                catch
+                {
+                    using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
+                    using (TiffImage image = (TiffImage)loaded)
+                    {
+                        int frameIndex = 0;
+                        foreach (TiffFrame frame in image.Frames)
+                        {
+                            SetProgress(num + 1, frameIndex + 1);
+
+                            gifFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".gif";
+
+                            GifOptions saveOptions = new GifOptions();
+                            //output single tif file as gif file
+                            frame.Save(gifFileName, new GifOptions());
+                            frameIndex++;
+
+                            if (File.Exists(gifFileName) && this.isCheckBoxSetChecked == true)
+                            {
+                                string out1FileName;
+
+                                out1FileName = this.textbox_temp + "\\" + "_OUT1.gif";
+                                // if we already have output file then we delete it;
+                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+
+                                AddWatermark(gifFileName, "Watermark", out1FileName, 1);
+
+                                if (File.Exists(out1FileName))
+                                {
+                                    File.Delete(gifFileName);
+                                    // --> copy from temp
+                                    File.Copy(out1FileName, gifFileName, true);
+                                }
+                            }
+                        }
+                    }
+
+                }
+            }
+
+            else if (iSavingType == 7)
+            {
+                string bmpFileName = folderPath + "\\" + strFileName + ".bmp";
+
+                try
+                {
+                    using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
+                    using (TiffImage image = (TiffImage)loaded)
+                    {
+                        int frameIndex = 0;
+                        foreach (TiffFrame frame in image.Frames)
+                        {
+                            SetProgress(num + 1, frameIndex + 1);
+
+                            bmpFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".bmp";
+
+
+                            // Every BMP page is saved at 24 bits per pixel, whatever the depth
+                            // of the source frame.
+                            Aspose.Imaging.ImageOptions.BmpOptions saveOptions = new BmpOptions
+                            {
+                                BitsPerPixel = 24
+                            };
+
+                            //output single tif file as bmp file
+                            frame.Save(bmpFileName, saveOptions);
+
+                            frameIndex++;
+
+
+                            if (File.Exists(bmpFileName) && this.isCheckBoxSetChecked == true)
+                            {
+                                string out1FileName;
+
+                                out1FileName = this.textbox_temp + "\\" + "_OUT1.bmp";
+                                // if we already have output file then we delete it;
+                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+
+                                AddWatermark(bmpFileName, "Watermark", out1FileName, 2);
+
+                                if (File.Exists(out1FileName))
+                                {
+                                    File.Delete(bmpFileName);
+                                    // --> copy from temp
+                                    File.Copy(out1FileName, bmpFileName, true);
+                                }
+                            }
+                        }
+                    }
+                }
+                catch 
+                {
+                    using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
+                    using (TiffImage image = (TiffImage)loaded)
+                    {
+                        int frameIndex = 0;
+                        foreach (TiffFrame frame in image.Frames)
+                        {
+                            SetProgress(num + 1, frameIndex + 1);
+
+                            bmpFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".bmp";
+
+
+                            Aspose.Imaging.ImageOptions.BmpOptions saveOptions = new BmpOptions
+                            {
+                                BitsPerPixel = 24
+                            };
+
+                            //output single tif file as bmp file
+                            frame.Save(bmpFileName, saveOptions);
+
+                            frameIndex++;
+
+
+                            if (File.Exists(bmpFileName) && this.isCheckBoxSetChecked == true)
+                            {
+                                string out1FileName;
+
+                                out1FileName = this.textbox_temp + "\\" + "_OUT1.bmp";
+                                // if we already have output file then we delete it;
+                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+
+                                AddWatermark(bmpFileName, "Watermark", out1FileName, 2);
+
+                                if (File.Exists(out1FileName))
+                                {
+                                    File.Delete(bmpFileName);
+                                    // --> copy from temp
+                                    File.Copy(out1FileName, bmpFileName, true);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+            else if (iSavingType == 8)
+            {
+                string pngFileName = folderPath + "\\" + strFileName + ".png";
+
+                try
+                {
+                    using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
+                    using (TiffImage image = (TiffImage)loaded)
+                    {
+                        int frameIndex = 0;
+                        foreach (TiffFrame frame in image.Frames)
+                        {
+                            SetProgress(num + 1, frameIndex + 1);
+
+                            pngFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".png";
+                            // Truecolor PNG is requested for every page, so bilevel or palette
+                            // frames are saved as RGB.
+                            Aspose.Imaging.ImageOptions.PngOptions saveOptions = new PngOptions()
+                            {
+                                ColorType = Aspose.Imaging.FileFormats.Png.PngColorType.Truecolor,
+                            };
+                            //output single tif file as png file
+                            frame.Save(pngFileName, saveOptions);
+                            frameIndex++;
+
+                            if (File.Exists(pngFileName) && this.isCheckBoxSetChecked == true)
+                            {
+                                string out1FileName;
+
+                                out1FileName = this.textbox_temp + "\\" + "_OUT1.png";
+                                // if we already have output file then we delete it;
+                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+
+                                AddWatermark(pngFileName, "Watermark", out1FileName, 3);
+
+                                if (File.Exists(out1FileName))
+                                {
+                                    File.Delete(pngFileName);
+                                    // --> copy from temp
+                                    File.Copy(out1FileName, pngFileName, true);
+                                }
+                            }
+                        }
+                    }
+                }
+                catch 
+                {
+                    using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
+                    using (TiffImage image = (TiffImage)loaded)
+                    {
+                        int frameIndex = 0;
+                        foreach (TiffFrame frame in image.Frames)
+                        {
+                            SetProgress(num + 1, frameIndex + 1);
+
+                            pngFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".png";
+                            Aspose.Imaging.ImageOptions.PngOptions saveOptions = new PngOptions()
+                            {
+                                ColorType = Aspose.Imaging.FileFormats.Png.PngColorType.Truecolor,
+                            };
+                            //output single tif file as png file
+                            frame.Save(pngFileName, saveOptions);
+                            frameIndex++;
+
+                            if (File.Exists(pngFileName) && this.isCheckBoxSetChecked == true)
+                            {
+                                string out1FileName;
+
+                                out1FileName = this.textbox_temp + "\\" + "_OUT1.png";
+                                // if we already have output file then we delete it;
+                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+
+                                AddWatermark(pngFileName, "Watermark", out1FileName, 3);
+
+                                if (File.Exists(out1FileName))
+                                {
+                                    File.Delete(pngFileName);
+                                    // --> copy from temp
+                                    File.Copy(out1FileName, pngFileName, true);
+                                }
+                            }
+                        }
+                    }
+
+                }
+            }
+
+            else if (iSavingType == 9)
+            {
+                string psdFileName = folderPath + "\\" + strFileName + ".psd";
+
+                try
+                {
+                    using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath))
+                    using (TiffImage image = (TiffImage)loaded)
+                    {
+                        int frameIndex = 0;
+                        foreach (TiffFrame frame in image.Frames)
+                        {
+                            SetProgress(num + 1, frameIndex + 1);
+
+                            // PSD is not written straight from the frame. Each page is first
+                            // saved as a standalone deflate RGB TIFF, watermarked if the
+                            // option is on, then reloaded and saved as PSD.
+                            string tiffFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".tiff";
+                            TiffOptions saveOptions = new TiffOptions(Aspose.Imaging.FileFormats.Tiff.Enums.TiffExpectedFormat.TiffDeflateRgb);
+
+                            psdFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".psd";
+                            frame.Save(tiffFileName, saveOptions);
+
+                            frameIndex++;
+
+                            String sourceTiffFileName = tiffFileName;
+
+                            // Both branches convert the temporary TIFF to PSD and then delete
+                            // it. They differ only in whether the watermark is applied first.
+                            if (File.Exists(sourceTiffFileName) && this.isCheckBoxSetChecked == true)
+                            {
+                                string out1FileName;
+
+                                out1FileName = this.textbox_temp + "\\" + "_OUT1.tiff";
+                                // if we already have output file then we delete it;
+                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+
+                                // Format code 4 watermarks the temporary TIFF, so the PSD made
+                                // from it carries the mark.
+                                AddWatermark(sourceTiffFileName, "Watermark", out1FileName, 4);
+
+                                if (File.Exists(out1FileName))
+                                {
+                                    File.Delete(sourceTiffFileName);
+                                    // --> copy from temp
+                                    File.Copy(out1FileName, sourceTiffFileName, true);
+                                }
+
+                                //create a image instance from a . tiff file
+                                using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(sourceTiffFileName))
+                                {
+                                    //set PsdOptions
+                                    image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
+                                }
+                                // The TIFF is deleted only after image1 is disposed, because
+                                // the loaded image may still hold the file open.
+                                File.Delete(sourceTiffFileName);
+                            }
+                            else
+                            {
+                                // This path runs when watermarking is off, or when the TIFF
+                                // was not written. In the second case Load throws and the
+                                // catch retries the whole file.
+                                using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(tiffFileName))
+                                {
+                                    //set PsdOptions
+                                    image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
+                                }
+                                File.Delete(tiffFileName);
+                            }
+
+                        }
+                    }
+                }
+                catch 
+                {
+                    // Retry of the PSD path with a buffer hint. Temporary TIFF pages from the
+                    // failed pass that were not yet deleted are overwritten here under the
+                    // same names.
+                    using (Aspose.Imaging.Image loaded = Aspose.Imaging.Image.Load(strTreePath, new LoadOptions() { BufferSizeHint = 100 }))
+                    using (TiffImage image = (TiffImage)loaded)
+                    {
+                        int frameIndex = 0;
+                        foreach (TiffFrame frame in image.Frames)
+                        {
+                            SetProgress(num + 1, frameIndex + 1);
+
+                            string tiffFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".tiff";
+                            TiffOptions saveOptions = new TiffOptions(Aspose.Imaging.FileFormats.Tiff.Enums.TiffExpectedFormat.TiffDeflateRgb);
+
+                            psdFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".psd";
+                            frame.Save(tiffFileName, saveOptions);
+
+                            frameIndex++;
+
+                            String sourceTiffFileName = tiffFileName;
+
+                            if (File.Exists(sourceTiffFileName) && this.isCheckBoxSetChecked == true)
+                            {
+                                string out1FileName;
+
+                                out1FileName = this.textbox_temp + "\\" + "_OUT1.tiff";
+                                // if we already have output file then we delete it;
+                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+
+                                AddWatermark(sourceTiffFileName, "Watermark", out1FileName, 4);
+
+                                if (File.Exists(out1FileName))
+                                {
+                                    File.Delete(sourceTiffFileName);
+                                    // --> copy from temp
+                                    File.Copy(out1FileName, sourceTiffFileName, true);
+                                }
+
+                                //create a image instance from a . tiff file
+                                using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(sourceTiffFileName))
+                                {
+                                    //set PsdOptions
+                                    image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
+                                }
+                                // Removes the temporary page TIFF so only the PSD output stays
+                                // in folderPath.
+                                File.Delete(sourceTiffFileName);
+                            }
+                            else
+                            {
+                                using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(tiffFileName))
+                                {
+                                    //set PsdOptions
+                                    image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
+                                }
+                                File.Delete(tiffFileName);
+                            }
+
+                        }
+                    }
+                }
+              
             }
         }
 
