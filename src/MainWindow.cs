@@ -422,9 +422,6 @@ namespace TiffConverterWizard
 
                             gifFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".gif";
 
-                            // saveOptions is built but not used. Save receives a fresh
-                            // GifOptions.
-                            GifOptions saveOptions = new GifOptions();
                             //output single tif file as gif file
                             frame.Save(gifFileName, new GifOptions());
                             frameIndex++;
@@ -461,7 +458,6 @@ namespace TiffConverterWizard
 
                             gifFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".gif";
 
-                            GifOptions saveOptions = new GifOptions();
                             //output single tif file as gif file
                             frame.Save(gifFileName, new GifOptions());
                             frameIndex++;
@@ -697,11 +693,9 @@ namespace TiffConverterWizard
 
                             frameIndex++;
 
-                            String sourceTiffFileName = tiffFileName;
-
                             // Both branches convert the temporary TIFF to PSD and then delete
                             // it. They differ only in whether the watermark is applied first.
-                            if (File.Exists(sourceTiffFileName) && this.isCheckBoxSetChecked == true)
+                            if (File.Exists(tiffFileName) && this.isCheckBoxSetChecked == true)
                             {
                                 string out1FileName;
 
@@ -711,24 +705,24 @@ namespace TiffConverterWizard
 
                                 // Format code 4 watermarks the temporary TIFF, so the PSD made
                                 // from it carries the mark.
-                                AddWatermark(sourceTiffFileName, "Watermark", out1FileName, 4);
+                                AddWatermark(tiffFileName, "Watermark", out1FileName, 4);
 
                                 if (File.Exists(out1FileName))
                                 {
-                                    File.Delete(sourceTiffFileName);
+                                    File.Delete(tiffFileName);
                                     // --> copy from temp
-                                    File.Copy(out1FileName, sourceTiffFileName, true);
+                                    File.Copy(out1FileName, tiffFileName, true);
                                 }
 
                                 //create a image instance from a . tiff file
-                                using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(sourceTiffFileName))
+                                using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(tiffFileName))
                                 {
                                     //set PsdOptions
                                     image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
                                 }
                                 // The TIFF is deleted only after image1 is disposed, because
                                 // the loaded image may still hold the file open.
-                                File.Delete(sourceTiffFileName);
+                                File.Delete(tiffFileName);
                             }
                             else
                             {
@@ -767,9 +761,7 @@ namespace TiffConverterWizard
 
                             frameIndex++;
 
-                            String sourceTiffFileName = tiffFileName;
-
-                            if (File.Exists(sourceTiffFileName) && this.isCheckBoxSetChecked == true)
+                            if (File.Exists(tiffFileName) && this.isCheckBoxSetChecked == true)
                             {
                                 string out1FileName;
 
@@ -777,24 +769,24 @@ namespace TiffConverterWizard
                                 // if we already have output file then we delete it;
                                 if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
-                                AddWatermark(sourceTiffFileName, "Watermark", out1FileName, 4);
+                                AddWatermark(tiffFileName, "Watermark", out1FileName, 4);
 
                                 if (File.Exists(out1FileName))
                                 {
-                                    File.Delete(sourceTiffFileName);
+                                    File.Delete(tiffFileName);
                                     // --> copy from temp
-                                    File.Copy(out1FileName, sourceTiffFileName, true);
+                                    File.Copy(out1FileName, tiffFileName, true);
                                 }
 
                                 //create a image instance from a . tiff file
-                                using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(sourceTiffFileName))
+                                using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(tiffFileName))
                                 {
                                     //set PsdOptions
                                     image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
                                 }
                                 // Removes the temporary page TIFF so only the PSD output stays
                                 // in folderPath.
-                                File.Delete(sourceTiffFileName);
+                                File.Delete(tiffFileName);
                             }
                             else
                             {
