@@ -36,11 +36,11 @@ namespace TiffConverterWizard
         /// or PSD per TIFF frame. Any other value does nothing. A failed step throws to the
         /// caller; outputs written before it stay.
         /// </summary>
-        public void ReadFolderStructure (int num, int iSavingType, string folderPath, string strTreePath)
+        public void ConvertFile (int fileIndex, int iSavingType, string folderPath, string strTreePath)
 		{
-            // A page value of -1 marks file-level progress before any page is known. num is
-            // zero-based, so file 0 is reported as 1.
-            SetProgress(num + 1, -1);
+            // A page value of -1 marks file-level progress before any page is known. fileIndex
+            // is zero-based, so file 0 is reported as 1.
+            SetProgress(fileIndex + 1, -1);
             string strFileName = string.Empty;
             int indx;
             try
@@ -331,7 +331,7 @@ namespace TiffConverterWizard
                         {
                             // Page numbers given to SetProgress start at 1, while the file
                             // names below start at 0. Keep the two in step if either changes.
-                            SetProgress(num + 1, frameIndex + 1);
+                            SetProgress(fileIndex + 1, frameIndex + 1);
 
                             // For input "scan.tif" the first page is saved as
                             // "scan_page_0.jpg", the second as "scan_page_1.jpg", and so on.
@@ -377,7 +377,7 @@ namespace TiffConverterWizard
                         int frameIndex = 0;
                         foreach (TiffFrame frame in image.Frames)
                         {
-                            SetProgress(num + 1, frameIndex + 1);
+                            SetProgress(fileIndex + 1, frameIndex + 1);
 
                             jpgFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".jpg";
                             //output single tif file as jpeg file
@@ -418,7 +418,7 @@ namespace TiffConverterWizard
                         int frameIndex = 0;
                         foreach (TiffFrame frame in image.Frames)
                         {
-                            SetProgress(num + 1, frameIndex + 1);
+                            SetProgress(fileIndex + 1, frameIndex + 1);
 
                             gifFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".gif";
 
@@ -454,7 +454,7 @@ namespace TiffConverterWizard
                         int frameIndex = 0;
                         foreach (TiffFrame frame in image.Frames)
                         {
-                            SetProgress(num + 1, frameIndex + 1);
+                            SetProgress(fileIndex + 1, frameIndex + 1);
 
                             gifFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".gif";
 
@@ -497,7 +497,7 @@ namespace TiffConverterWizard
                         int frameIndex = 0;
                         foreach (TiffFrame frame in image.Frames)
                         {
-                            SetProgress(num + 1, frameIndex + 1);
+                            SetProgress(fileIndex + 1, frameIndex + 1);
 
                             bmpFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".bmp";
 
@@ -543,7 +543,7 @@ namespace TiffConverterWizard
                         int frameIndex = 0;
                         foreach (TiffFrame frame in image.Frames)
                         {
-                            SetProgress(num + 1, frameIndex + 1);
+                            SetProgress(fileIndex + 1, frameIndex + 1);
 
                             bmpFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".bmp";
 
@@ -593,7 +593,7 @@ namespace TiffConverterWizard
                         int frameIndex = 0;
                         foreach (TiffFrame frame in image.Frames)
                         {
-                            SetProgress(num + 1, frameIndex + 1);
+                            SetProgress(fileIndex + 1, frameIndex + 1);
 
                             pngFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".png";
                             // Truecolor PNG is requested for every page, so bilevel or palette
@@ -634,7 +634,7 @@ namespace TiffConverterWizard
                         int frameIndex = 0;
                         foreach (TiffFrame frame in image.Frames)
                         {
-                            SetProgress(num + 1, frameIndex + 1);
+                            SetProgress(fileIndex + 1, frameIndex + 1);
 
                             pngFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".png";
                             Aspose.Imaging.ImageOptions.PngOptions saveOptions = new PngOptions()
@@ -680,7 +680,7 @@ namespace TiffConverterWizard
                         int frameIndex = 0;
                         foreach (TiffFrame frame in image.Frames)
                         {
-                            SetProgress(num + 1, frameIndex + 1);
+                            SetProgress(fileIndex + 1, frameIndex + 1);
 
                             // PSD is not written straight from the frame. Each page is first
                             // saved as a standalone deflate RGB TIFF, watermarked if the
@@ -751,7 +751,7 @@ namespace TiffConverterWizard
                         int frameIndex = 0;
                         foreach (TiffFrame frame in image.Frames)
                         {
-                            SetProgress(num + 1, frameIndex + 1);
+                            SetProgress(fileIndex + 1, frameIndex + 1);
 
                             string tiffFileName = folderPath + "\\" + strFileName + "_page_" + frameIndex + ".tiff";
                             TiffOptions saveOptions = new TiffOptions(Aspose.Imaging.FileFormats.Tiff.Enums.TiffExpectedFormat.TiffDeflateRgb);
@@ -820,7 +820,7 @@ namespace TiffConverterWizard
 
         /// <summary>
         /// Shows the input folder as the root node and its .tif and .tiff files, in name order,
-        /// below it, so that each file node's FullPath is the path ReadFolderStructure takes.
+        /// below it, so that each file node's FullPath is the path ConvertFile takes.
         /// </summary>
         private void textBoxInput_TextChanged(object sender, EventArgs e)
         {
@@ -868,22 +868,22 @@ namespace TiffConverterWizard
             backgroundWorker.RunWorkerAsync(new object[] { files, comboBoxFormat.SelectedIndex, textBoxOutput.Text });
         }
 
-        // The files are converted one after another: ReadFolderStructure uses one temp file name.
+        // The files are converted one after another: ConvertFile uses one temp file name.
         // A file that fails is named in the result and the next one is still converted.
         private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             object[] job = (object[])e.Argument;
             List<string> files = (List<string>)job[0];
             List<string> failed = new List<string>();
-            for (int num = 0; num < files.Count; num++)
+            for (int fileIndex = 0; fileIndex < files.Count; fileIndex++)
             {
                 try
                 {
-                    ReadFolderStructure(num, (int)job[1], (string)job[2], files[num]);
+                    ConvertFile(fileIndex, (int)job[1], (string)job[2], files[fileIndex]);
                 }
                 catch (Exception)
                 {
-                    failed.Add(Path.GetFileName(files[num]));
+                    failed.Add(Path.GetFileName(files[fileIndex]));
                 }
             }
             e.Result = failed;

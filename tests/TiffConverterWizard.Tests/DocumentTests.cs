@@ -36,7 +36,7 @@ namespace TiffConverterWizard.Tests
 
             using (MainWindow window = new MainWindow())
             {
-                Assert.Throws<IOException>(() => window.ReadFolderStructure(0, 0, output, input + "\\" + "bad.tif"));
+                Assert.Throws<IOException>(() => window.ConvertFile(0, 0, output, input + "\\" + "bad.tif"));
             }
             Assert.Empty(WindowTests.FileNames(output));
         }

@@ -68,7 +68,7 @@ namespace TiffConverterWizard.Tests
         }
 
         /// <summary>
-        /// Converts one two-page TIFF named scan.tif straight through ReadFolderStructure; returns
+        /// Converts one two-page TIFF named scan.tif straight through ConvertFile; returns
         /// the output folder.
         /// </summary>
         public static string ConvertScan(int iSavingType)
@@ -77,7 +77,7 @@ namespace TiffConverterWizard.Tests
             MakeTiff(Path.Combine(input, "scan.tif"));
             using (MainWindow window = new MainWindow())
             {
-                window.ReadFolderStructure(0, iSavingType, output, input + "\\" + "scan.tif");
+                window.ConvertFile(0, iSavingType, output, input + "\\" + "scan.tif");
             }
             return output;
         }
