@@ -19,8 +19,8 @@ namespace TiffConverterWizard
         private SautinSoft.PdfVision imageConverter = new SautinSoft.PdfVision();
         private SautinSoft.PdfFocus pdfFocus = new SautinSoft.PdfFocus();
         // Copied from the temporary folder box and the watermark check box when Convert starts.
-        private string textbox_temp;
-        private bool isCheckBoxSetChecked;
+        private string tempFolder;
+        private bool isWatermarkChecked;
 
         public MainWindow()
         {
@@ -73,20 +73,20 @@ namespace TiffConverterWizard
 
                 {
                     // Watermarking runs only when the file exists and the option is set.
-                    if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
+                    if (File.Exists(sSavingPath) && this.isWatermarkChecked == true)
                     {
                         string out1FileName;
 
                         // Every watermark pass uses the same fixed temp name, so this method
                         // must not run for two files at once against the same temp folder.
-                        out1FileName = this.textbox_temp + "\\" + "_OUT1.pdf";
+                        out1FileName = this.tempFolder + "\\" + "_OUT1.pdf";
                         // if we already have output file then we delete it;
                         if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
                         // The watermarked copy goes to the temp file first. The original is
                         // replaced only if that copy was actually written, so a failed
                         // watermark leaves the unmarked PDF in place.
-                        manipulatePdf(sSavingPath, out1FileName);
+                        AddPdfWatermark(sSavingPath, out1FileName);
 
                         if (File.Exists(out1FileName))
                         {
@@ -108,15 +108,15 @@ namespace TiffConverterWizard
                     if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
                     {
 
-                        if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
+                        if (File.Exists(sSavingPath) && this.isWatermarkChecked == true)
                         {
                             string out1FileName;
 
-                            out1FileName = this.textbox_temp + "\\" + "_OUT1.pdf";
+                            out1FileName = this.tempFolder + "\\" + "_OUT1.pdf";
                             // if we already have output file then we delete it;
                             if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
-                            manipulatePdf(sSavingPath, out1FileName);
+                            AddPdfWatermark(sSavingPath, out1FileName);
 
                             if (File.Exists(out1FileName))
                             {
@@ -166,15 +166,15 @@ namespace TiffConverterWizard
                     if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
                     {
 
-                        if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
+                        if (File.Exists(sSavingPath) && this.isWatermarkChecked == true)
                         {
                             string out1FileName;
 
-                            out1FileName = this.textbox_temp + "\\" + "_OUT1.pdf";
+                            out1FileName = this.tempFolder + "\\" + "_OUT1.pdf";
                             // if we already have output file then we delete it;
                             if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
-                            manipulatePdf(sSavingPath, out1FileName);
+                            AddPdfWatermark(sSavingPath, out1FileName);
 
                             if (File.Exists(out1FileName))
                             {
@@ -217,15 +217,15 @@ namespace TiffConverterWizard
                     if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
                     {
 
-                        if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
+                        if (File.Exists(sSavingPath) && this.isWatermarkChecked == true)
                         {
                             string out1FileName;
 
-                            out1FileName = this.textbox_temp + "\\" + "_OUT1.pdf";
+                            out1FileName = this.tempFolder + "\\" + "_OUT1.pdf";
                             // if we already have output file then we delete it;
                             if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
-                            manipulatePdf(sSavingPath, out1FileName);
+                            AddPdfWatermark(sSavingPath, out1FileName);
 
                             if (File.Exists(out1FileName))
                             {
@@ -268,15 +268,15 @@ namespace TiffConverterWizard
                     if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
                     {
 
-                        if (File.Exists(sSavingPath) && this.isCheckBoxSetChecked == true)
+                        if (File.Exists(sSavingPath) && this.isWatermarkChecked == true)
                         {
                             string out1FileName;
 
-                            out1FileName = this.textbox_temp + "\\" + "_OUT1.pdf";
+                            out1FileName = this.tempFolder + "\\" + "_OUT1.pdf";
                             // if we already have output file then we delete it;
                             if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
-                            manipulatePdf(sSavingPath, out1FileName);
+                            AddPdfWatermark(sSavingPath, out1FileName);
 
                             if (File.Exists(out1FileName))
                             {
@@ -343,11 +343,11 @@ namespace TiffConverterWizard
                             // frame was already built.
                             frameIndex++;
 
-                            if (File.Exists(jpgFileName) && this.isCheckBoxSetChecked == true)
+                            if (File.Exists(jpgFileName) && this.isWatermarkChecked == true)
                             {
                                 string out1FileName;
 
-                                out1FileName = this.textbox_temp + "\\" + "_OUT1.jpg";
+                                out1FileName = this.tempFolder + "\\" + "_OUT1.jpg";
                                 // if we already have output file then we delete it;
                                 if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
@@ -384,11 +384,11 @@ namespace TiffConverterWizard
                             frame.Save(jpgFileName, new JpegOptions());
                             frameIndex++;
 
-                            if (File.Exists(jpgFileName) && this.isCheckBoxSetChecked == true)
+                            if (File.Exists(jpgFileName) && this.isWatermarkChecked == true)
                             {
                                 string out1FileName;
 
-                                out1FileName = this.textbox_temp + "\\" + "_OUT1.jpg";
+                                out1FileName = this.tempFolder + "\\" + "_OUT1.jpg";
                                 // if we already have output file then we delete it;
                                 if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
@@ -426,11 +426,11 @@ namespace TiffConverterWizard
                             frame.Save(gifFileName, new GifOptions());
                             frameIndex++;
 
-                            if (File.Exists(gifFileName) && this.isCheckBoxSetChecked == true)
+                            if (File.Exists(gifFileName) && this.isWatermarkChecked == true)
                             {
                                 string out1FileName;
 
-                                out1FileName = this.textbox_temp + "\\" + "_OUT1.gif";
+                                out1FileName = this.tempFolder + "\\" + "_OUT1.gif";
                                 // if we already have output file then we delete it;
                                 if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
@@ -462,11 +462,11 @@ namespace TiffConverterWizard
                             frame.Save(gifFileName, new GifOptions());
                             frameIndex++;
 
-                            if (File.Exists(gifFileName) && this.isCheckBoxSetChecked == true)
+                            if (File.Exists(gifFileName) && this.isWatermarkChecked == true)
                             {
                                 string out1FileName;
 
-                                out1FileName = this.textbox_temp + "\\" + "_OUT1.gif";
+                                out1FileName = this.tempFolder + "\\" + "_OUT1.gif";
                                 // if we already have output file then we delete it;
                                 if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
@@ -515,11 +515,11 @@ namespace TiffConverterWizard
                             frameIndex++;
 
 
-                            if (File.Exists(bmpFileName) && this.isCheckBoxSetChecked == true)
+                            if (File.Exists(bmpFileName) && this.isWatermarkChecked == true)
                             {
                                 string out1FileName;
 
-                                out1FileName = this.textbox_temp + "\\" + "_OUT1.bmp";
+                                out1FileName = this.tempFolder + "\\" + "_OUT1.bmp";
                                 // if we already have output file then we delete it;
                                 if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
@@ -559,11 +559,11 @@ namespace TiffConverterWizard
                             frameIndex++;
 
 
-                            if (File.Exists(bmpFileName) && this.isCheckBoxSetChecked == true)
+                            if (File.Exists(bmpFileName) && this.isWatermarkChecked == true)
                             {
                                 string out1FileName;
 
-                                out1FileName = this.textbox_temp + "\\" + "_OUT1.bmp";
+                                out1FileName = this.tempFolder + "\\" + "_OUT1.bmp";
                                 // if we already have output file then we delete it;
                                 if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
@@ -606,11 +606,11 @@ namespace TiffConverterWizard
                             frame.Save(pngFileName, saveOptions);
                             frameIndex++;
 
-                            if (File.Exists(pngFileName) && this.isCheckBoxSetChecked == true)
+                            if (File.Exists(pngFileName) && this.isWatermarkChecked == true)
                             {
                                 string out1FileName;
 
-                                out1FileName = this.textbox_temp + "\\" + "_OUT1.png";
+                                out1FileName = this.tempFolder + "\\" + "_OUT1.png";
                                 // if we already have output file then we delete it;
                                 if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
@@ -645,11 +645,11 @@ namespace TiffConverterWizard
                             frame.Save(pngFileName, saveOptions);
                             frameIndex++;
 
-                            if (File.Exists(pngFileName) && this.isCheckBoxSetChecked == true)
+                            if (File.Exists(pngFileName) && this.isWatermarkChecked == true)
                             {
                                 string out1FileName;
 
-                                out1FileName = this.textbox_temp + "\\" + "_OUT1.png";
+                                out1FileName = this.tempFolder + "\\" + "_OUT1.png";
                                 // if we already have output file then we delete it;
                                 if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
@@ -695,11 +695,11 @@ namespace TiffConverterWizard
 
                             // Both branches convert the temporary TIFF to PSD and then delete
                             // it. They differ only in whether the watermark is applied first.
-                            if (File.Exists(tiffFileName) && this.isCheckBoxSetChecked == true)
+                            if (File.Exists(tiffFileName) && this.isWatermarkChecked == true)
                             {
                                 string out1FileName;
 
-                                out1FileName = this.textbox_temp + "\\" + "_OUT1.tiff";
+                                out1FileName = this.tempFolder + "\\" + "_OUT1.tiff";
                                 // if we already have output file then we delete it;
                                 if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
@@ -761,11 +761,11 @@ namespace TiffConverterWizard
 
                             frameIndex++;
 
-                            if (File.Exists(tiffFileName) && this.isCheckBoxSetChecked == true)
+                            if (File.Exists(tiffFileName) && this.isWatermarkChecked == true)
                             {
                                 string out1FileName;
 
-                                out1FileName = this.textbox_temp + "\\" + "_OUT1.tiff";
+                                out1FileName = this.tempFolder + "\\" + "_OUT1.tiff";
                                 // if we already have output file then we delete it;
                                 if (File.Exists(out1FileName)) File.Delete(out1FileName);
 
@@ -855,8 +855,8 @@ namespace TiffConverterWizard
                 labelStatus.Text = "Choose an existing output folder.";
                 return;
             }
-            isCheckBoxSetChecked = checkBoxWatermark.Checked;
-            textbox_temp = textBoxTemp.Text;
+            isWatermarkChecked = checkBoxWatermark.Checked;
+            tempFolder = textBoxTemp.Text;
             List<string> files = new List<string>();
             foreach (TreeNode node in treeViewFiles.Nodes[0].Nodes)
             {
@@ -943,7 +943,7 @@ namespace TiffConverterWizard
         /// Writes to dest a copy of the PDF src with "Watermark" drawn on every page. When that
         /// fails, it throws and dest is not written.
         /// </summary>
-        public void manipulatePdf(string src, string dest)
+        public void AddPdfWatermark(string src, string dest)
         {
             MemoryStream marked = new MemoryStream();
             using (FileStream input = File.OpenRead(src))
