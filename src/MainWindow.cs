@@ -68,31 +68,31 @@ namespace TiffConverterWizard
                 // an existing file of that name is replaced by the converter.
                 string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
 
-                int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
-                if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
+                int pdfResult = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
+                if (pdfResult != 0) throw new IOException("PDF conversion failed for " + strTreePath);
 
                 {
                     // Watermarking runs only when the file exists and the option is set.
                     if (File.Exists(sSavingPath) && this.isWatermarkChecked == true)
                     {
-                        string out1FileName;
+                        string tempFileName;
 
                         // Every watermark pass uses the same fixed temp name, so this method
                         // must not run for two files at once against the same temp folder.
-                        out1FileName = this.tempFolder + "\\" + "_OUT1.pdf";
+                        tempFileName = this.tempFolder + "\\" + "_OUT1.pdf";
                         // if we already have output file then we delete it;
-                        if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                        if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
                         // The watermarked copy goes to the temp file first. The original is
                         // replaced only if that copy was actually written, so a failed
                         // watermark leaves the unmarked PDF in place.
-                        AddPdfWatermark(sSavingPath, out1FileName);
+                        AddPdfWatermark(sSavingPath, tempFileName);
 
-                        if (File.Exists(out1FileName))
+                        if (File.Exists(tempFileName))
                         {
                             File.Delete(sSavingPath);
                             // --> copy from temp
-                            File.Copy(out1FileName, sSavingPath, true);
+                            File.Copy(tempFileName, sSavingPath, true);
                         }
                     }
                 }
@@ -104,29 +104,29 @@ namespace TiffConverterWizard
 
                     // Types 1-4 repeat the PDF and watermark steps of type 0, so the document
                     // format is produced from the already watermarked PDF.
-                    int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
-                    if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
+                    int pdfResult = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
+                    if (pdfResult != 0) throw new IOException("PDF conversion failed for " + strTreePath);
                     {
 
                         if (File.Exists(sSavingPath) && this.isWatermarkChecked == true)
                         {
-                            string out1FileName;
+                            string tempFileName;
 
-                            out1FileName = this.tempFolder + "\\" + "_OUT1.pdf";
+                            tempFileName = this.tempFolder + "\\" + "_OUT1.pdf";
                             // if we already have output file then we delete it;
-                            if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                            if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
-                            AddPdfWatermark(sSavingPath, out1FileName);
+                            AddPdfWatermark(sSavingPath, tempFileName);
 
-                            if (File.Exists(out1FileName))
+                            if (File.Exists(tempFileName))
                             {
                                 File.Delete(sSavingPath);
                                 // --> copy from temp
-                                File.Copy(out1FileName, sSavingPath, true);
+                                File.Copy(tempFileName, sSavingPath, true);
                             }
                         }
 
-                        String sSavingPath1 = folderPath + "\\" + strFileName + ".docx";
+                        String sDocumentPath = folderPath + "\\" + strFileName + ".docx";
 
                         // PDF Focus reads the PDF from disk here, so the watermark copy-back
                         // above must finish before this call.
@@ -139,8 +139,8 @@ namespace TiffConverterWizard
                             if (pdfFocus.PageCount > 0)
                             {
 
-                                int result1 = pdfFocus.ToWord(sSavingPath1);
-                                if (result1 != 0) throw new IOException("Word export failed for " + strTreePath);
+                                int wordResult = pdfFocus.ToWord(sDocumentPath);
+                                if (wordResult != 0) throw new IOException("Word export failed for " + strTreePath);
                             }
                         }
                         finally
@@ -162,31 +162,31 @@ namespace TiffConverterWizard
                 string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
                 {
 
-                    int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
-                    if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
+                    int pdfResult = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
+                    if (pdfResult != 0) throw new IOException("PDF conversion failed for " + strTreePath);
                     {
 
                         if (File.Exists(sSavingPath) && this.isWatermarkChecked == true)
                         {
-                            string out1FileName;
+                            string tempFileName;
 
-                            out1FileName = this.tempFolder + "\\" + "_OUT1.pdf";
+                            tempFileName = this.tempFolder + "\\" + "_OUT1.pdf";
                             // if we already have output file then we delete it;
-                            if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                            if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
-                            AddPdfWatermark(sSavingPath, out1FileName);
+                            AddPdfWatermark(sSavingPath, tempFileName);
 
-                            if (File.Exists(out1FileName))
+                            if (File.Exists(tempFileName))
                             {
                                 File.Delete(sSavingPath);
                                 // --> copy from temp
-                                File.Copy(out1FileName, sSavingPath, true);
+                                File.Copy(tempFileName, sSavingPath, true);
                             }
                         }
 
                         // Same route as type 1, but the output name ends in .docm. The content
                         // still comes from ToWord.
-                        String sSavingPath1 = folderPath + "\\" + strFileName + ".docm";
+                        String sDocumentPath = folderPath + "\\" + strFileName + ".docm";
 
                         pdfFocus.OpenPdf(sSavingPath);
 
@@ -195,8 +195,8 @@ namespace TiffConverterWizard
                             if (pdfFocus.PageCount > 0)
                             {
 
-                                int result1 = pdfFocus.ToWord(sSavingPath1);
-                                if (result1 != 0) throw new IOException("Word export failed for " + strTreePath);
+                                int wordResult = pdfFocus.ToWord(sDocumentPath);
+                                if (wordResult != 0) throw new IOException("Word export failed for " + strTreePath);
                             }
                         }
                         finally
@@ -213,28 +213,28 @@ namespace TiffConverterWizard
                 string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
                 {
 
-                    int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
-                    if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
+                    int pdfResult = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
+                    if (pdfResult != 0) throw new IOException("PDF conversion failed for " + strTreePath);
                     {
 
                         if (File.Exists(sSavingPath) && this.isWatermarkChecked == true)
                         {
-                            string out1FileName;
+                            string tempFileName;
 
-                            out1FileName = this.tempFolder + "\\" + "_OUT1.pdf";
+                            tempFileName = this.tempFolder + "\\" + "_OUT1.pdf";
                             // if we already have output file then we delete it;
-                            if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                            if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
-                            AddPdfWatermark(sSavingPath, out1FileName);
+                            AddPdfWatermark(sSavingPath, tempFileName);
 
-                            if (File.Exists(out1FileName))
+                            if (File.Exists(tempFileName))
                             {
                                 File.Delete(sSavingPath);
                                 // --> copy from temp
-                                File.Copy(out1FileName, sSavingPath, true);
+                                File.Copy(tempFileName, sSavingPath, true);
                             }
                         }
-                        String sSavingPath1 = folderPath + "\\" + strFileName + ".xlsx";
+                        String sDocumentPath = folderPath + "\\" + strFileName + ".xlsx";
 
                         pdfFocus.OpenPdf(sSavingPath);
 
@@ -244,8 +244,8 @@ namespace TiffConverterWizard
                             {
 
                                 // Excel output from the same PDF.
-                                int result3 = pdfFocus.ToExcel(sSavingPath1);
-                                if (result3 != 0) throw new IOException("Excel export failed for " + strTreePath);
+                                int excelResult = pdfFocus.ToExcel(sDocumentPath);
+                                if (excelResult != 0) throw new IOException("Excel export failed for " + strTreePath);
                             }
                         }
                         finally
@@ -264,29 +264,29 @@ namespace TiffConverterWizard
                 string sSavingPath = folderPath + "\\" + strFileName + ".pdf";
                 {
 
-                    int res1 = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
-                    if (res1 != 0) throw new IOException("PDF conversion failed for " + strTreePath);
+                    int pdfResult = imageConverter.ConvertImageFileToPDFFile(strTreePath, sSavingPath);
+                    if (pdfResult != 0) throw new IOException("PDF conversion failed for " + strTreePath);
                     {
 
                         if (File.Exists(sSavingPath) && this.isWatermarkChecked == true)
                         {
-                            string out1FileName;
+                            string tempFileName;
 
-                            out1FileName = this.tempFolder + "\\" + "_OUT1.pdf";
+                            tempFileName = this.tempFolder + "\\" + "_OUT1.pdf";
                             // if we already have output file then we delete it;
-                            if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                            if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
-                            AddPdfWatermark(sSavingPath, out1FileName);
+                            AddPdfWatermark(sSavingPath, tempFileName);
 
-                            if (File.Exists(out1FileName))
+                            if (File.Exists(tempFileName))
                             {
                                 File.Delete(sSavingPath);
                                 // --> copy from temp
-                                File.Copy(out1FileName, sSavingPath, true);
+                                File.Copy(tempFileName, sSavingPath, true);
                             }
                         }
 
-                        String sSavingPath1 = folderPath + "\\" + strFileName + ".html";
+                        String sDocumentPath = folderPath + "\\" + strFileName + ".html";
 
                         pdfFocus.OpenPdf(sSavingPath);
 
@@ -295,11 +295,11 @@ namespace TiffConverterWizard
                             if (pdfFocus.PageCount > 0)
                             {
 
-                                int result1;
+                                int htmlResult;
                                 // HTML output. A PDF with no pages writes no HTML file, and the
                                 // PDF is still deleted.
-                                result1 = pdfFocus.ToHtml(sSavingPath1);
-                                if (result1 != 0) throw new IOException("HTML export failed for " + strTreePath);
+                                htmlResult = pdfFocus.ToHtml(sDocumentPath);
+                                if (htmlResult != 0) throw new IOException("HTML export failed for " + strTreePath);
                             }
                         }
                         finally
@@ -345,22 +345,22 @@ namespace TiffConverterWizard
 
                             if (File.Exists(jpgFileName) && this.isWatermarkChecked == true)
                             {
-                                string out1FileName;
+                                string tempFileName;
 
-                                out1FileName = this.tempFolder + "\\" + "_OUT1.jpg";
+                                tempFileName = this.tempFolder + "\\" + "_OUT1.jpg";
                                 // if we already have output file then we delete it;
-                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                                if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
                                 // The last argument tells AddWatermark the image format: 0
                                 // JPEG, 1 GIF, 2 BMP, 3 PNG, 4 TIFF. It must match the
                                 // extension of the temp file.
-                                AddWatermark(jpgFileName, "Watermark", out1FileName, 0);
+                                AddWatermark(jpgFileName, "Watermark", tempFileName, 0);
 
-                                if (File.Exists(out1FileName))
+                                if (File.Exists(tempFileName))
                                 {
                                     File.Delete(jpgFileName);
                                     // --> copy from temp
-                                    File.Copy(out1FileName, jpgFileName, true);
+                                    File.Copy(tempFileName, jpgFileName, true);
                                 }
                             }
                         }
@@ -386,19 +386,19 @@ namespace TiffConverterWizard
 
                             if (File.Exists(jpgFileName) && this.isWatermarkChecked == true)
                             {
-                                string out1FileName;
+                                string tempFileName;
 
-                                out1FileName = this.tempFolder + "\\" + "_OUT1.jpg";
+                                tempFileName = this.tempFolder + "\\" + "_OUT1.jpg";
                                 // if we already have output file then we delete it;
-                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                                if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
-                                AddWatermark(jpgFileName, "Watermark", out1FileName, 0);
+                                AddWatermark(jpgFileName, "Watermark", tempFileName, 0);
 
-                                if (File.Exists(out1FileName))
+                                if (File.Exists(tempFileName))
                                 {
                                     File.Delete(jpgFileName);
                                     // --> copy from temp
-                                    File.Copy(out1FileName, jpgFileName, true);
+                                    File.Copy(tempFileName, jpgFileName, true);
                                 }
                             }
                         }
@@ -428,19 +428,19 @@ namespace TiffConverterWizard
 
                             if (File.Exists(gifFileName) && this.isWatermarkChecked == true)
                             {
-                                string out1FileName;
+                                string tempFileName;
 
-                                out1FileName = this.tempFolder + "\\" + "_OUT1.gif";
+                                tempFileName = this.tempFolder + "\\" + "_OUT1.gif";
                                 // if we already have output file then we delete it;
-                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                                if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
-                                AddWatermark(gifFileName, "Watermark", out1FileName, 1);
+                                AddWatermark(gifFileName, "Watermark", tempFileName, 1);
 
-                                if (File.Exists(out1FileName))
+                                if (File.Exists(tempFileName))
                                 {
                                     File.Delete(gifFileName);
                                     // --> copy from temp
-                                    File.Copy(out1FileName, gifFileName, true);
+                                    File.Copy(tempFileName, gifFileName, true);
                                 }
                             }
                         }
@@ -464,19 +464,19 @@ namespace TiffConverterWizard
 
                             if (File.Exists(gifFileName) && this.isWatermarkChecked == true)
                             {
-                                string out1FileName;
+                                string tempFileName;
 
-                                out1FileName = this.tempFolder + "\\" + "_OUT1.gif";
+                                tempFileName = this.tempFolder + "\\" + "_OUT1.gif";
                                 // if we already have output file then we delete it;
-                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                                if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
-                                AddWatermark(gifFileName, "Watermark", out1FileName, 1);
+                                AddWatermark(gifFileName, "Watermark", tempFileName, 1);
 
-                                if (File.Exists(out1FileName))
+                                if (File.Exists(tempFileName))
                                 {
                                     File.Delete(gifFileName);
                                     // --> copy from temp
-                                    File.Copy(out1FileName, gifFileName, true);
+                                    File.Copy(tempFileName, gifFileName, true);
                                 }
                             }
                         }
@@ -517,19 +517,19 @@ namespace TiffConverterWizard
 
                             if (File.Exists(bmpFileName) && this.isWatermarkChecked == true)
                             {
-                                string out1FileName;
+                                string tempFileName;
 
-                                out1FileName = this.tempFolder + "\\" + "_OUT1.bmp";
+                                tempFileName = this.tempFolder + "\\" + "_OUT1.bmp";
                                 // if we already have output file then we delete it;
-                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                                if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
-                                AddWatermark(bmpFileName, "Watermark", out1FileName, 2);
+                                AddWatermark(bmpFileName, "Watermark", tempFileName, 2);
 
-                                if (File.Exists(out1FileName))
+                                if (File.Exists(tempFileName))
                                 {
                                     File.Delete(bmpFileName);
                                     // --> copy from temp
-                                    File.Copy(out1FileName, bmpFileName, true);
+                                    File.Copy(tempFileName, bmpFileName, true);
                                 }
                             }
                         }
@@ -561,19 +561,19 @@ namespace TiffConverterWizard
 
                             if (File.Exists(bmpFileName) && this.isWatermarkChecked == true)
                             {
-                                string out1FileName;
+                                string tempFileName;
 
-                                out1FileName = this.tempFolder + "\\" + "_OUT1.bmp";
+                                tempFileName = this.tempFolder + "\\" + "_OUT1.bmp";
                                 // if we already have output file then we delete it;
-                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                                if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
-                                AddWatermark(bmpFileName, "Watermark", out1FileName, 2);
+                                AddWatermark(bmpFileName, "Watermark", tempFileName, 2);
 
-                                if (File.Exists(out1FileName))
+                                if (File.Exists(tempFileName))
                                 {
                                     File.Delete(bmpFileName);
                                     // --> copy from temp
-                                    File.Copy(out1FileName, bmpFileName, true);
+                                    File.Copy(tempFileName, bmpFileName, true);
                                 }
                             }
                         }
@@ -608,19 +608,19 @@ namespace TiffConverterWizard
 
                             if (File.Exists(pngFileName) && this.isWatermarkChecked == true)
                             {
-                                string out1FileName;
+                                string tempFileName;
 
-                                out1FileName = this.tempFolder + "\\" + "_OUT1.png";
+                                tempFileName = this.tempFolder + "\\" + "_OUT1.png";
                                 // if we already have output file then we delete it;
-                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                                if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
-                                AddWatermark(pngFileName, "Watermark", out1FileName, 3);
+                                AddWatermark(pngFileName, "Watermark", tempFileName, 3);
 
-                                if (File.Exists(out1FileName))
+                                if (File.Exists(tempFileName))
                                 {
                                     File.Delete(pngFileName);
                                     // --> copy from temp
-                                    File.Copy(out1FileName, pngFileName, true);
+                                    File.Copy(tempFileName, pngFileName, true);
                                 }
                             }
                         }
@@ -647,19 +647,19 @@ namespace TiffConverterWizard
 
                             if (File.Exists(pngFileName) && this.isWatermarkChecked == true)
                             {
-                                string out1FileName;
+                                string tempFileName;
 
-                                out1FileName = this.tempFolder + "\\" + "_OUT1.png";
+                                tempFileName = this.tempFolder + "\\" + "_OUT1.png";
                                 // if we already have output file then we delete it;
-                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                                if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
-                                AddWatermark(pngFileName, "Watermark", out1FileName, 3);
+                                AddWatermark(pngFileName, "Watermark", tempFileName, 3);
 
-                                if (File.Exists(out1FileName))
+                                if (File.Exists(tempFileName))
                                 {
                                     File.Delete(pngFileName);
                                     // --> copy from temp
-                                    File.Copy(out1FileName, pngFileName, true);
+                                    File.Copy(tempFileName, pngFileName, true);
                                 }
                             }
                         }
@@ -697,30 +697,30 @@ namespace TiffConverterWizard
                             // it. They differ only in whether the watermark is applied first.
                             if (File.Exists(tiffFileName) && this.isWatermarkChecked == true)
                             {
-                                string out1FileName;
+                                string tempFileName;
 
-                                out1FileName = this.tempFolder + "\\" + "_OUT1.tiff";
+                                tempFileName = this.tempFolder + "\\" + "_OUT1.tiff";
                                 // if we already have output file then we delete it;
-                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                                if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
                                 // Format code 4 watermarks the temporary TIFF, so the PSD made
                                 // from it carries the mark.
-                                AddWatermark(tiffFileName, "Watermark", out1FileName, 4);
+                                AddWatermark(tiffFileName, "Watermark", tempFileName, 4);
 
-                                if (File.Exists(out1FileName))
+                                if (File.Exists(tempFileName))
                                 {
                                     File.Delete(tiffFileName);
                                     // --> copy from temp
-                                    File.Copy(out1FileName, tiffFileName, true);
+                                    File.Copy(tempFileName, tiffFileName, true);
                                 }
 
                                 //create a image instance from a . tiff file
-                                using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(tiffFileName))
+                                using (Aspose.Imaging.Image pageImage = Aspose.Imaging.Image.Load(tiffFileName))
                                 {
                                     //set PsdOptions
-                                    image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
+                                    pageImage.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
                                 }
-                                // The TIFF is deleted only after image1 is disposed, because
+                                // The TIFF is deleted only after pageImage is disposed, because
                                 // the loaded image may still hold the file open.
                                 File.Delete(tiffFileName);
                             }
@@ -729,10 +729,10 @@ namespace TiffConverterWizard
                                 // This path runs when watermarking is off, or when the TIFF
                                 // was not written. In the second case Load throws and the
                                 // catch retries the whole file.
-                                using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(tiffFileName))
+                                using (Aspose.Imaging.Image pageImage = Aspose.Imaging.Image.Load(tiffFileName))
                                 {
                                     //set PsdOptions
-                                    image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
+                                    pageImage.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
                                 }
                                 File.Delete(tiffFileName);
                             }
@@ -763,26 +763,26 @@ namespace TiffConverterWizard
 
                             if (File.Exists(tiffFileName) && this.isWatermarkChecked == true)
                             {
-                                string out1FileName;
+                                string tempFileName;
 
-                                out1FileName = this.tempFolder + "\\" + "_OUT1.tiff";
+                                tempFileName = this.tempFolder + "\\" + "_OUT1.tiff";
                                 // if we already have output file then we delete it;
-                                if (File.Exists(out1FileName)) File.Delete(out1FileName);
+                                if (File.Exists(tempFileName)) File.Delete(tempFileName);
 
-                                AddWatermark(tiffFileName, "Watermark", out1FileName, 4);
+                                AddWatermark(tiffFileName, "Watermark", tempFileName, 4);
 
-                                if (File.Exists(out1FileName))
+                                if (File.Exists(tempFileName))
                                 {
                                     File.Delete(tiffFileName);
                                     // --> copy from temp
-                                    File.Copy(out1FileName, tiffFileName, true);
+                                    File.Copy(tempFileName, tiffFileName, true);
                                 }
 
                                 //create a image instance from a . tiff file
-                                using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(tiffFileName))
+                                using (Aspose.Imaging.Image pageImage = Aspose.Imaging.Image.Load(tiffFileName))
                                 {
                                     //set PsdOptions
-                                    image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
+                                    pageImage.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
                                 }
                                 // Removes the temporary page TIFF so only the PSD output stays
                                 // in folderPath.
@@ -790,10 +790,10 @@ namespace TiffConverterWizard
                             }
                             else
                             {
-                                using (Aspose.Imaging.Image image1 = Aspose.Imaging.Image.Load(tiffFileName))
+                                using (Aspose.Imaging.Image pageImage = Aspose.Imaging.Image.Load(tiffFileName))
                                 {
                                     //set PsdOptions
-                                    image1.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
+                                    pageImage.Save(psdFileName, new Aspose.Imaging.ImageOptions.PsdOptions());
                                 }
                                 File.Delete(tiffFileName);
                             }
